@@ -1,0 +1,377 @@
+using Blazor.SubtleCrypto;
+using Evvovel.Api.Client.Http;
+using Evvovel.Api.Client.Messages;
+using Evvovel.Api.Client.Util;
+using Evvovel.Blazor.Utilities.Services;
+using Evvovel.Core.Data.SF;
+using Evvovel.Core.Data.Shared;
+using Evvovel.Core.Helpers;
+using Evvovel.Core.Web.Dashboard.Client.Components;
+using Evvovel.Core.Web.Dashboard.Client.Pages;
+using Evvovel.Core.Web.Dashboard.Client.Services;
+using Evvovel.Core.Web.Dashboard.Client.Shared.ResourceFiles;
+using Evvovel.ServiceFabric.Api.Client;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Authorization;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.Localization;
+using Microsoft.JSInterop;
+using Newtonsoft.Json;
+using System.Net.Http.Json;
+using System.Security.Claims;
+using Telerik.Blazor.Components;
+using Evvovel.Blazor.Utilities;
+using Evvovel.Core.Web.Dashboard.Globals;
+namespace Evvovel.Core.Web.Dashboard.Client.Shared
+{
+  /// <summary>
+  /// Nests this layout inside TelerikLayout, so every Telerik component rendered here, including
+  /// the media query and the profile window, sits under a TelerikRootComponent.
+  /// </summary>
+  [Layout(typeof(TelerikLayout))]
+  public class MainLayout : LayoutComponentBase
+  {
+    /// <summary>
+    /// Filled by the component reference capture during render; it stays null until the authorized
+    /// branch has rendered the NavDrawer once.
+    /// </summary>
+    public NavDrawer? navDrawer { get; set; }
+
+    public string baseURL { get; } = WebAssemblyAppHelper.AppConfig.ApiRootUrl;
+
+    [Inject]
+    HttpClient Http { get; set; }
+    [Inject]
+    private NavigationManager Navigation { get; set; }
+
+    [Inject]
+    private AppState AppState { get; set; }
+    [Inject]
+    public NavigationManager NavManager { get; set; }
+
+    [Inject]
+    IStringLocalizer<EvvovelResource> localizer { get; set; }
+    bool isSmallToMedScreen { get; set; }
+    public bool DrawerIsExpanded { get; set; } = true;
+    /// <summary>
+    /// Throws if the drawer has not been rendered yet, because navDrawer is only set through the
+    /// reference capture.
+    /// </summary>
+    public void DrawerButtonHandler() => navDrawer.ToggleDrawer();
+    /// <summary>
+    /// Flips the local flag instead of reading the drawer's value, so it stays in step only if the
+    /// drawer raises DrawerExpandedChanged exactly once per toggle.
+    /// </summary>
+    public void DrawerExpandedHandler() => DrawerIsExpanded = !DrawerIsExpanded;
+    public bool UserInfoVisible { get; set; }
+    public void DisplayUserInfo() => UserInfoVisible = !UserInfoVisible;
+
+    public bool ShowNotices { get; set; } = false;
+    public List<PlannedOutageRecord>? ActivePlannedOutageRecords => AppState.ActivePlannedOutageRecords;
+
+    public void ToggleNoticesHandler() => ShowNotices = !ShowNotices;
+
+    /// <summary>
+    /// Takes the first letter of the first name and of each space-separated part of the last name,
+    /// e.g. "Ann" and "van Berg" give "AvB". A null user or null names give empty text rather than
+    /// an exception.
+    /// </summary>
+    string GetUserInitials() => $"{AppState.CurrentUser?.FirstName?.FirstOrDefault()}{string.Join("",AppState.CurrentUser?.LastName?.Split(" ").Select(m => m?.FirstOrDefault()))}";
+    /// <summary>
+    /// Captured once when the component is created, so the switch from pre-notice to notice text
+    /// for an outage only happens on a new layout instance.
+    /// </summary>
+    public DateTime CurrentDateTime = DateTime.Now;
+
+    protected override async Task OnInitializedAsync() {
+      // Subscribes to shared state changes; Dispose removes the handler so AppState does not keep
+      // re-rendering a discarded layout.
+      AppState.StateChanged += OnAppStateChanged;
+    }
+
+    /// <summary>
+    /// An async void bridge is needed because the event expects a void handler. Exceptions thrown
+    /// inside it are not observed by the caller.
+    /// </summary>
+    private async void OnAppStateChanged(ComponentBase source, string property) => await AppState_StateChanged(source, property);
+
+    private async Task AppState_StateChanged(ComponentBase source, string property) {
+      // Skips changes raised by this layout itself to avoid a redundant re-render. InvokeAsync
+      // marshals the render onto the renderer's synchronization context.
+      if (source != this) {
+        await InvokeAsync(StateHasChanged);
+      }
+    }
+
+    public void Dispose()
+    {
+      AppState.StateChanged -= OnAppStateChanged;
+    }
+
+    async Task BeginSignOut() => await TokenAuthUtilities.Logout();
+
+    async Task NavigateToHome()
+    {
+      // Users with the claim are sent to the external home page with their bearer token in the
+      // query string and a full page reload. Everyone else stays inside the app.
+      if (WebAssemblyAppHelper.ClaimsPrincipal.Claims.CanNavigateToKrates())
+      {
+        var securityToken = await WebAssemblyAppHelper.GetBearerToken();
+        var homePageUrl = WebAssemblyAppHelper.AppConfig.HomePageUrl;
+        var url = $"{homePageUrl}/auth?redirect={homePageUrl}&token={securityToken}";
+        NavManager.NavigateTo(url, true);
+
+      }
+      else
+      {
+        NavManager.NavigateTo("/engagement/portal");
+      }
+    }
+
+    /// <summary>
+    /// Sequence numbers must stay unique and stable across renders for diffing. The authorized
+    /// content takes 6–120 and the not-authorized branch starts at 121, so both can share one
+    /// numbering space.
+    /// </summary>
+    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    {
+      __builder.OpenComponent<TelerikMediaQuery>(0);
+      __builder.AddAttribute(1, "Media", WebAssemblyGlobals.MediumScreenMediaQuery);
+      // The media query reports whether the medium-screen breakpoint matches, and the header and
+      // notices panel switch layout based on it.
+      __builder.AddAttribute(2, "OnChange", EventCallback.Factory.Create<bool>(this, (bool doesMatch) => { isSmallToMedScreen = doesMatch; }));
+      __builder.CloseComponent();
+      __builder.AddMarkupContent(3, "\r\n\r\n");
+      __builder.OpenComponent<AuthorizeView>(4);
+      __builder.AddAttribute(5, "Authorized", (RenderFragment<AuthenticationState>)(context => RenderAuthorizedContent));
+      // Signed-out users are redirected to the login URL instead of seeing the layout.
+      __builder.AddAttribute(121, "NotAuthorized", (RenderFragment<AuthenticationState>)(context => __builder2 =>
+      {
+        __builder2.OpenComponent<RedirectToPage>(122);
+        __builder2.AddAttribute(123, "RedirectValue", WebAssemblyAppHelper.LoginUrl);
+        __builder2.CloseComponent();
+      }));
+      __builder.CloseComponent();
+    }
+
+    private void RenderAuthorizedContent(RenderTreeBuilder __builder)
+    {
+      __builder.OpenElement(6, "div");
+      __builder.AddAttribute(7, "class", "flex-container pageview p-2");
+      // Small and medium screens get a compact header: hamburger and close icons, a centered logo
+      // and no account title.
+      if (isSmallToMedScreen)
+      {
+        __builder.OpenElement(8, "div");
+        __builder.AddAttribute(9, "class", "header row justify-content-around align-items-center");
+
+        __builder.OpenElement(10, "div");
+        __builder.AddAttribute(11, "class", "col-2 d-flex pr-3");
+        __builder.OpenElement(12, "span");
+        __builder.AddAttribute(13, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DrawerButtonHandler));
+        __builder.AddAttribute(14, "class", "expand-nav-button");
+        // The icon shows bars while DrawerIsExpanded is true and an X when it is false.
+        if (DrawerIsExpanded)
+        {
+          __builder.AddMarkupContent(15, "<span><i class=\"fa-solid fa-bars\"></i></span>");
+        }
+        else
+        {
+          __builder.AddMarkupContent(16, "<span><i class=\"fa-solid fa-x\"></i></span>");
+        }
+        __builder.CloseElement();
+        __builder.CloseElement();
+        __builder.AddMarkupContent(17, "\r\n                    ");
+
+        __builder.OpenElement(18, "div");
+        __builder.AddAttribute(19, "class", "col-8 d-flex justify-content-center");
+        __builder.OpenElement(20, "span");
+        __builder.AddAttribute(21, "class", "navbar-brand");
+        __builder.AddAttribute(22, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, NavigateToHome));
+        __builder.AddMarkupContent(23, "<img src=\"/images/Final CLARITY LOGO.png\" alt=\"Contoso Ltd\">");
+        __builder.CloseElement();
+        __builder.CloseElement();
+        __builder.AddMarkupContent(24, "\r\n                    ");
+
+        __builder.OpenElement(25, "div");
+        __builder.AddAttribute(26, "class", "col-2 d-flex justify-content-end");
+        __builder.OpenElement(27, "span");
+        __builder.AddAttribute(28, "class", "profile-icon p-2");
+        __builder.AddAttribute(29, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DisplayUserInfo));
+        // Shows only the first letter of the last name, unlike GetUserInitials, which takes one
+        // letter from each part of the last name.
+        __builder.AddContent(30, AppState?.CurrentUser?.FirstName?.FirstOrDefault());
+        __builder.AddContent(31, AppState?.CurrentUser?.LastName?.FirstOrDefault());
+        __builder.CloseElement();
+        __builder.CloseElement();
+
+        __builder.CloseElement();
+      }
+      else
+      {
+        __builder.OpenElement(32, "div");
+        __builder.AddAttribute(33, "class", "header row justify-content-between align-items-center");
+
+        __builder.OpenElement(34, "div");
+        __builder.AddAttribute(35, "class", "col-lg-3 col-12 align-items-center d-flex");
+        __builder.OpenElement(36, "span");
+        __builder.AddAttribute(37, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DrawerButtonHandler));
+        __builder.AddAttribute(38, "class", "expand-nav-button");
+        __builder.OpenElement(39, "span");
+        __builder.AddAttribute(40, "class", "drawer-button-icon " + (DrawerIsExpanded ? "rotate-left" : "rotate-right"));
+        __builder.AddMarkupContent(41, "<i class=\"fa-solid fa-angle-left\"></i>");
+        __builder.CloseElement();
+        __builder.CloseElement();
+        __builder.AddMarkupContent(42, "\r\n\r\n                        ");
+        __builder.OpenElement(43, "span");
+        __builder.AddAttribute(44, "class", "navbar-brand");
+        __builder.AddAttribute(45, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, NavigateToHome));
+        __builder.AddMarkupContent(46, "<img src=\"/images/Final CLARITY LOGO.png\" alt=\"Contoso Ltd\">");
+        __builder.CloseElement();
+        __builder.CloseElement();
+        __builder.AddMarkupContent(47, "\r\n                    ");
+
+        __builder.OpenElement(48, "div");
+        __builder.AddAttribute(49, "class", "col-lg-4 justify-content-end d-flex align-items-center mr-2");
+        __builder.OpenElement(50, "span");
+        __builder.AddAttribute(51, "class", "pr-4");
+        // Dereferenced without a null check, so CurrentUserAccount must be set before the wide
+        // header renders.
+        __builder.AddContent(52, AppState.CurrentUserAccount.Title);
+        __builder.CloseElement();
+        __builder.AddMarkupContent(53, "\r\n                        ");
+        __builder.OpenElement(54, "span");
+        __builder.AddAttribute(55, "class", "profile-icon p-2");
+        __builder.AddAttribute(56, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DisplayUserInfo));
+        __builder.AddContent(57, AppState?.CurrentUser?.FirstName?.FirstOrDefault());
+        __builder.AddContent(58, AppState?.CurrentUser?.LastName?.FirstOrDefault());
+        __builder.CloseElement();
+        __builder.CloseElement();
+
+        __builder.CloseElement();
+      }
+
+      __builder.OpenElement(59, "div");
+      __builder.AddAttribute(60, "class", "main-content row");
+
+      __builder.OpenElement(61, "div");
+      __builder.AddAttribute(62, "class", "sidebar d-flex flex-column pl-2");
+      __builder.OpenComponent<NavDrawer>(63);
+      __builder.AddAttribute(64, "DrawerExpandedChanged", EventCallback.Factory.Create<bool>(this, DrawerExpandedHandler));
+      __builder.AddAttribute(65, "OnToggleNotices", EventCallback.Factory.Create(this, ToggleNoticesHandler));
+      // Count() throws if ActivePlannedOutageRecords is null, so AppState must provide a list,
+      // possibly empty, before this renders.
+      __builder.AddAttribute(66, "ActiveOutages", ActivePlannedOutageRecords.Count() > 0);
+      __builder.AddAttribute(67, "AreNoticesVisible", ShowNotices);
+      // Captures the drawer instance so DrawerButtonHandler can call ToggleDrawer on it.
+      __builder.AddComponentReferenceCapture(68, value => navDrawer = (NavDrawer)value);
+      __builder.CloseComponent();
+      __builder.CloseElement();
+      __builder.AddMarkupContent(69, "\r\n\r\n                ");
+
+      __builder.OpenElement(70, "div");
+      __builder.AddAttribute(71, "class", "body px-lg-4 px-sm-0");
+      // The notices panel is shown only on wide screens, even when ShowNotices is true.
+      if (ShowNotices && !isSmallToMedScreen)
+      {
+        __builder.OpenElement(72, "div");
+        __builder.AddAttribute(73, "class", "notices-container");
+        if (ActivePlannedOutageRecords.Count() > 0)
+        {
+          foreach (var outage in ActivePlannedOutageRecords)
+          {
+            __builder.OpenElement(74, "div");
+            __builder.AddAttribute(75, "class", "notice-card");
+            // Before an outage starts, its pre-title and pre-notice are shown. From the start time
+            // on, the title and notice are shown instead.
+            if (CurrentDateTime < outage.Starts)
+            {
+              __builder.OpenElement(76, "h6");
+              __builder.AddAttribute(77, "class", "font-weight-bold");
+              __builder.AddContent(78, outage.PreTitle);
+              __builder.CloseElement();
+              __builder.AddMarkupContent(79, "\r\n                                            ");
+              __builder.OpenElement(80, "p");
+              __builder.AddContent(81, outage.PreNotice);
+              __builder.CloseElement();
+              if (!string.IsNullOrEmpty(outage.MoreInfoUrl))
+              {
+                __builder.OpenElement(82, "a");
+                __builder.AddAttribute(83, "href", outage.MoreInfoUrl);
+                __builder.AddContent(84, "View more details");
+                __builder.CloseElement();
+              }
+            }
+            else
+            {
+              __builder.OpenElement(85, "h6");
+              __builder.AddAttribute(86, "class", "font-weight-bold");
+              __builder.AddContent(87, outage.Title);
+              __builder.CloseElement();
+              __builder.AddMarkupContent(88, "\r\n                                            ");
+              __builder.OpenElement(89, "p");
+              __builder.AddContent(90, outage.Notice);
+              __builder.CloseElement();
+              if (!string.IsNullOrEmpty(outage.MoreInfoUrl))
+              {
+                __builder.OpenElement(91, "a");
+                __builder.AddAttribute(92, "href", outage.MoreInfoUrl);
+                __builder.AddAttribute(93, "target", "_blank");
+                __builder.AddContent(94, "View more details");
+                __builder.CloseElement();
+              }
+            }
+            __builder.CloseElement();
+          }
+        }
+        else
+        {
+          __builder.AddMarkupContent(95, "<div class=\"notice-card\"><p class=\"fw-bold\">\r\n                                      No active notices\r\n                                    </p>\r\n                                    <p class=\"mb-1\">\r\n                                        There are no active notices in effect.\r\n                                    </p></div>");
+        }
+        __builder.CloseElement();
+      }
+      __builder.AddContent(96, Body);
+      __builder.CloseElement();
+
+      __builder.CloseElement();
+      __builder.CloseElement();
+      __builder.AddMarkupContent(97, "\r\n\r\n\r\n        ");
+
+      __builder.OpenComponent<TelerikWindow>(98);
+      // Visibility is driven by UserInfoVisible alone. No VisibleChanged handler is bound, so an
+      // overlay-click close does not reset the flag.
+      __builder.AddAttribute(99, "Visible", UserInfoVisible);
+      __builder.AddAttribute(100, "CloseOnOverlayClick", true);
+      __builder.AddAttribute(101, "Class", "profile-dialog");
+      __builder.AddAttribute(102, "Top", "54px");
+      __builder.AddAttribute(103, "WindowContent", (RenderFragment)(__builder2 =>
+      {
+        __builder2.OpenElement(104, "div");
+        __builder2.AddAttribute(105, "class", "px-3");
+        __builder2.OpenElement(106, "p");
+        __builder2.AddAttribute(107, "style", "font-size:16px;margin-bottom:7px;");
+        // CurrentUser is dereferenced without null checks here, unlike in the header.
+        __builder2.AddContent(108, AppState.CurrentUser.FirstName);
+        __builder2.AddContent(109, " ");
+        __builder2.AddContent(110, AppState.CurrentUser.LastName);
+        __builder2.CloseElement();
+        __builder2.AddMarkupContent(111, "\r\n                    ");
+        __builder2.OpenElement(112, "p");
+        __builder2.AddAttribute(113, "style", "font-size:14px;margin-bottom:7px;");
+        __builder2.AddContent(114, AppState.CurrentUser.Email);
+        __builder2.CloseElement();
+        __builder2.CloseElement();
+        __builder2.AddMarkupContent(115, "\r\n                <hr class=\"m-0 mx-2\">\r\n                ");
+        __builder2.OpenElement(116, "div");
+        __builder2.AddAttribute(117, "class", "logout-row p-3");
+        __builder2.AddAttribute(118, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, BeginSignOut));
+        __builder2.AddMarkupContent(119, "<p class=\"mb-0\">\r\n                        Logout\r\n                    </p>\r\n                    ");
+        __builder2.AddMarkupContent(120, "<span class><i class=\"fa-solid fa-arrow-right-from-bracket\"></i></span>");
+        __builder2.CloseElement();
+      }));
+      __builder.CloseComponent();
+    }
+  }
+}
