@@ -1,5 +1,4 @@
 using Engage.Blazor.Utilities;
-using Engage.Core.Web.Dashboard.Shared.Models.Module;
 
 namespace Engage.Core.Web.Dashboard.Globals
 {

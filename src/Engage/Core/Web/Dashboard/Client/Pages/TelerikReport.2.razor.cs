@@ -1,7 +1,5 @@
 using Engage.Core.Data.Shared;
 using Engage.Core.Services.Core._TempMoveToShared.Reports;
-using Engage.Core.Web.Dashboard.Client.Pages.Journeys;
-using Engage.Core.Web.Dashboard.Client.Pages.Settings;
 using Engage.ServiceFabric.Api.Client;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;

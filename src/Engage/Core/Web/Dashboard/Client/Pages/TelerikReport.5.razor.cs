@@ -1,4 +1,3 @@
-using Core.Data.SignalR;
 using Engage.Core.Data.Shared;
 using Engage.Core.Services.Core._TempMoveToShared.Reports;
 using Microsoft.AspNetCore.Components;

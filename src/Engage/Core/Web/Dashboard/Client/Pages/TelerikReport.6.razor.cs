@@ -1,15 +1,10 @@
 using Engage.Core.Data.Shared;
-using Engage.Core.RestClient;
 using Engage.Core.Services.Core._TempMoveToShared.Reports;
 using Engage.Core.Web.Dashboard.Client.Components;
 using Engage.Core.Web.Dashboard.Client.Components.App;
-using Engage.Core.Web.Dashboard.Client.EventConfigDialog;
 using Engage.Core.Web.Dashboard.Client.Helpers;
-using Engage.Core.Web.Dashboard.Client.Pages.BusinessEntity;
 using Engage.Core.Web.Dashboard.Globals;
 using Engage.Core.Web.Dashboard.Shared;
-using Engage.Core.Web.Dashboard.Shared.EngageContent;
-using Engage.Core.Web.Dashboard.Shared.NewJourneyBEExpirayModel;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -23,8 +18,6 @@ using Telerik.Blazor.Components;
 
 namespace Engage.Core.Web.Dashboard.Client.Pages
 {
-    [Authorize(Roles = "Engage Super Admin, Engage Developer, Engage Product Manager")]
-    [Route("/telerik-reports")]
     public partial class TelerikReport : ComponentBase
     {
         /// <summary>

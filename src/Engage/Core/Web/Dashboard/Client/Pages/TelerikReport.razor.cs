@@ -1,7 +1,8 @@
 using Engage.Core.Data.Shared;
 using Engage.Core.Services.Core._TempMoveToShared;
 using Engage.Core.Services.Core._TempMoveToShared.Reports;
-using Engage.Core.Web.Dashboard.Client.Components.EntityListView;
+using Engage.Core.Web.Dashboard.Client.Components;
+using static Engage.Core.Web.Dashboard.Client.Components.EntityListView;
 using Engage.Core.Web.Dashboard.Client.Helpers;
 using Engage.Core.Web.Dashboard.Client.Services;
 using Engage.Core.Web.Dashboard.Client.Services.AppStateObjects.Reports;

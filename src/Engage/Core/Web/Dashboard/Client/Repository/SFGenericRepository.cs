@@ -1,6 +1,7 @@
 using Engage.Core.Data.Shared;
 using Engage.Core.Web.Dashboard.Client.Service;
 using Engage.Core.Web.Dashboard.Shared;
+using Engage.ServiceFabric.Api.Client;
 using System;
 using System.Collections.Generic;
 using System.Linq;

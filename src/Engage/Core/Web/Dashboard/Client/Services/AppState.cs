@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Engage.Core.Data.Shared;
-using Engage.Core.Web.Dashboard.Client.Components.EntityListView;
+using static Engage.Core.Web.Dashboard.Client.Components.EntityListView;
 using Microsoft.AspNetCore.Components;
 
 namespace Engage.Core.Web.Dashboard.Client.Services {
@@ -16,7 +16,7 @@ namespace Engage.Core.Web.Dashboard.Client.Services {
         public BusinessEntityDashboardView CurrentUserAccount => CurrentAllUserInfo?.AccountEntity ?? new BusinessEntityDashboardView();
         public TreeItem SelectedEntityFromTreeview { get; set; }
         public List<PlannedOutageRecord> ActivePlannedOutageRecords { get; private set; } = new List<PlannedOutageRecord>();
-        public LocalizationLanguageCode CurrentLocalizationLanguageCode = null;
+        public LocalizationLanguageCode? CurrentLocalizationLanguageCode = null;
 
         public AppState(IEngageDataManager dataManager) {
             _dataManager = dataManager;

@@ -1,8 +1,7 @@
 using BlazorApplicationInsights;
 using Engage.Core.Helpers;
-using Engage.Core.Web.Dashboard.Client.Components.NavDrawer;
+using static Engage.Core.Web.Dashboard.Client.Components.NavDrawer;
 using Engage.Core.Web.Dashboard.Client.Services;
-using Engage.Core.Web.Dashboard.Shared.Dtos;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Configuration;

@@ -1,6 +1,6 @@
 using Engage.Blazor.Utilities;
 using Engage.Core.Helpers;
-using Engage.Core.Web.Dashboard.Client.Components.NavDrawer;
+using static Engage.Core.Web.Dashboard.Client.Components.NavDrawer;
 using Engage.Core.Web.Dashboard.Client.Shared.ResourceFiles;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -109,7 +109,7 @@ namespace Engage.Core.Web.Dashboard.Client.Components.App
             }
             builder.CloseElement();
             builder.AddMarkupContent(27, "\r\n");
-            builder.OpenComponent<CustomValidationMessage>(28);
+            builder.OpenComponent<EngageValidationMessage>(28);
             builder.AddAttribute(29, "IsValid", Field.DynamicField._isValid);
             builder.AddAttribute(30, "Message", Field.DynamicField._message);
             builder.CloseComponent();

@@ -123,7 +123,7 @@ namespace Engage.Core.Web.Dashboard.Client.Components.App
             }
             builder.CloseElement();
             builder.AddMarkupContent(35, "\r\n    ");
-            builder.OpenComponent<CustomValidationMessage>(36);
+            builder.OpenComponent<EngageValidationMessage>(36);
             builder.AddAttribute(37, "IsValid", Field.DynamicField._isValid);
             builder.AddAttribute(38, "Message", Field.DynamicField._message);
             builder.CloseComponent();

@@ -50,7 +50,7 @@ namespace Engage.Core.Web.Dashboard.Client.Components.App
             builder.AddAttribute(10, "Enabled", Enabled);
             builder.CloseComponent();
             builder.AddMarkupContent(11, "\r\n");
-            builder.OpenComponent<CustomValidationMessage>(12);
+            builder.OpenComponent<EngageValidationMessage>(12);
             builder.AddAttribute(13, "IsValid", Field.DynamicField._isValid);
             builder.AddAttribute(14, "Message", Field.DynamicField._message);
             builder.CloseComponent();

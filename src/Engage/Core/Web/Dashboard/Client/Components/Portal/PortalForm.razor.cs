@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using System.Text.RegularExpressions;
-using Web.UI.EngageWebUI.Utilities;
 
 
 namespace Engage.Core.Web.Dashboard.Client.Components.Portal;

@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Telerik.Blazor.Components;
 using Telerik.Blazor.Components.Common.ResizeSensor;
 
-namespace Evvovel.Core.Web.Dashboard.Client.Shared
+namespace Engage.Core.Web.Dashboard.Client.Shared
 {
     /// <summary>
     /// Root layout that wraps every page in a TelerikRootComponent, which Telerik components need

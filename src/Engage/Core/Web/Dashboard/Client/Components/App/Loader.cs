@@ -7,7 +7,7 @@ namespace Engage.Core.Web.Dashboard.Client.Components.App
     /// Static loading overlay: folding cubes over a full-screen fixed layer. The b-v9cbyjyssi
     /// attributes tie the markup to its scoped CSS.
     /// </summary>
-    public class LoaderOld : ComponentBase
+    public class Loader : ComponentBase
     {
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {

@@ -1,16 +1,11 @@
 using Blazor.SubtleCrypto;
-using Evvovel.Api.Client.Http;
-using Evvovel.Api.Client.Messages;
-using Evvovel.Api.Client.Util;
-using Evvovel.Blazor.Utilities.Services;
-using Evvovel.Core.Data.SF;
-using Evvovel.Core.Data.Shared;
-using Evvovel.Core.Helpers;
-using Evvovel.Core.Web.Dashboard.Client.Components;
-using Evvovel.Core.Web.Dashboard.Client.Pages;
-using Evvovel.Core.Web.Dashboard.Client.Services;
-using Evvovel.Core.Web.Dashboard.Client.Shared.ResourceFiles;
-using Evvovel.ServiceFabric.Api.Client;
+using Engage.Core.Data.Shared;
+using Engage.Core.Helpers;
+using Engage.Core.Web.Dashboard.Client.Components;
+using Engage.Core.Web.Dashboard.Client.Pages;
+using Engage.Core.Web.Dashboard.Client.Services;
+using Engage.Core.Web.Dashboard.Client.Shared.ResourceFiles;
+using Engage.ServiceFabric.Api.Client;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -22,9 +17,9 @@ using Newtonsoft.Json;
 using System.Net.Http.Json;
 using System.Security.Claims;
 using Telerik.Blazor.Components;
-using Evvovel.Blazor.Utilities;
-using Evvovel.Core.Web.Dashboard.Globals;
-namespace Evvovel.Core.Web.Dashboard.Client.Shared
+using Engage.Blazor.Utilities;
+using Engage.Core.Web.Dashboard.Globals;
+namespace Engage.Core.Web.Dashboard.Client.Shared
 {
   /// <summary>
   /// Nests this layout inside TelerikLayout, so every Telerik component rendered here, including
@@ -52,7 +47,7 @@ namespace Evvovel.Core.Web.Dashboard.Client.Shared
     public NavigationManager NavManager { get; set; }
 
     [Inject]
-    IStringLocalizer<EvvovelResource> localizer { get; set; }
+    IStringLocalizer<EngageResource> localizer { get; set; }
     bool isSmallToMedScreen { get; set; }
     public bool DrawerIsExpanded { get; set; } = true;
     /// <summary>
