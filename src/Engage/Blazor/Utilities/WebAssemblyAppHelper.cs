@@ -1,5 +1,4 @@
 using System.Globalization;
-using System.Net.Http.Json;
 using System.Security.Claims;
 using Engage.Core.Data.Shared;
 using Engage.ServiceFabric.Api.Client;
@@ -72,7 +71,7 @@ namespace Engage.Blazor.Utilities
                 var response = await (await SFBasicApi.Client.GetClientWithBearerToken()).GetAsync($"{AppConfig.ApiRootUrl}/api/User/Info");
                 if (response.IsSuccessStatusCode)
                 {
-                    var info = await response.Content.ReadFromJsonAsync<UserInfoResponse>();
+                    var info = Newtonsoft.Json.JsonConvert.DeserializeObject<UserInfoResponse>(await response.Content.ReadAsStringAsync());
                     UserInfo = info.UserView;
                     ClaimsPrincipal = new ClaimsPrincipal(new ClaimsIdentity(
                         info.Claims.Select(c => new Claim(ClaimTypes.Role, c)).Append(new Claim(ClaimTypes.Name, info.UserView.User.Email)), "Bearer"));
