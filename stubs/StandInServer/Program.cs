@@ -21,6 +21,7 @@ public class Program
         builder.WebHost.UseStaticWebAssets();
         var data = new StandInData(builder.Configuration["DataFile"] ?? Path.Combine(AppContext.BaseDirectory, "data.json"));
         var signInPort = builder.Configuration.GetValue("SignInPort", 5081);
+        builder.Services.AddSingleton(data);
 
         var app = builder.Build();
         app.UseBlazorFrameworkFiles();

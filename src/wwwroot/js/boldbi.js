@@ -11,7 +11,7 @@ window.initializeBoldBIDashboard = async (entityId, token, language, serverUrl, 
         });
     }
     // The page may call before it has rendered its container.
-    while (!document.getElementById('dashboard')) {
+    for (let i = 0; i < 100 && !document.getElementById('dashboard'); i++) {
         await new Promise(resolve => setTimeout(resolve, 100));
     }
     BoldBI.create({

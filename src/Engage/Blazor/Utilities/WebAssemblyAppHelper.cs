@@ -19,7 +19,11 @@ namespace Engage.Blazor.Utilities
         private static bool initialized;
 
         public static BlazorAppConfig AppConfig { get; private set; }
-        public static WebAssemblyHost Host { get; set; }
+        private static WebAssemblyHost host;
+
+        public static WebAssemblyHost Host { get => host; set { host = value; Services = value?.Services; } }
+        /// <summary>The app's services: the host's, or those handed in where no host runs.</summary>
+        public static IServiceProvider Services { get; set; }
         public static SFUserView UserInfo { get; private set; }
         /// <summary>Empty, never null, while no user is signed in.</summary>
         public static ClaimsPrincipal ClaimsPrincipal { get; private set; } = new ClaimsPrincipal(new ClaimsIdentity());
@@ -39,7 +43,7 @@ namespace Engage.Blazor.Utilities
 
         public static void SetConfig(BlazorAppConfig config) => AppConfig = config;
 
-        public static T GetService<T>() => Host.Services.GetService<T>();
+        public static T GetService<T>() => Services.GetService<T>();
 
         private static IJSRuntime JS => GetService<IJSRuntime>();
 

@@ -4,8 +4,9 @@ namespace Engage.Core.Data.Shared
 {
     /// <summary>
     /// The languages journeys and the dashboard are written in. Each member's Description is its
-    /// language tag and the label it shows in its own language.
+    /// language tag and the label it shows in its own language. It reaches JavaScript by name.
     /// </summary>
+    [System.Text.Json.Serialization.JsonConverter(typeof(System.Text.Json.Serialization.JsonStringEnumConverter<LocalizationLanguageCode>))]
     public enum LocalizationLanguageCode
     {
         [Description("en-US|English")] ENG,
