@@ -26,6 +26,8 @@ public class Program
         var app = builder.Build();
         app.UseBlazorFrameworkFiles();
         app.UseStaticFiles();
+        app.UseRouting();
+        app.MapStaticAssets(Path.Combine(AppContext.BaseDirectory, "StandInServer.staticwebassets.endpoints.json"));
         MapApi(app, data);
         MapSignIn(app.MapGroup("").RequireHost($"*:{signInPort}"), data);
         app.MapFallbackToFile("index.html");
@@ -39,6 +41,9 @@ public class Program
         api.MapGet("/PlannedOutage/Active", () => data.Array("plannedOutages").Where(o => DateTime.Parse(o["ends"].GetValue<string>()) > DateTime.Now).ToList());
         api.MapMethods("/BoldBI/Authorize", ["GET", "POST"], (HttpRequest request) =>
             data.UserOf(request) is { } user ? Results.Json(new { access_token = Guid.NewGuid().ToString("N"), email = data.Text(user, "email") }) : Results.Unauthorized());
+
+        // The QR code of a public sign-up link; the web form's dialog shows it through a plain img.
+        api.MapGet("/QR/GenerateURL", (string url) => Results.File(PngByteQRCodeHelper.GetQRCode(url, QRCodeGenerator.ECCLevel.Q, 8), "image/png"));
 
         // Everything below asks for a signed-in user.
         var signedIn = api.MapGroup("").AddEndpointFilter(async (context, next) =>
@@ -63,7 +68,6 @@ public class Program
             data.Recipients().FirstOrDefault(r => data.Text(r, "traceId") == traceId) is { } r ? Results.Json(data.Text(r, "phoneNumber")) : Results.NotFound());
         signedIn.MapGet("/Engagement/Recipient/{traceId}/FirstName", (string traceId) =>
             data.Recipients().FirstOrDefault(r => data.Text(r, "traceId") == traceId) is { } r ? Results.Json(data.Text(r, "firstName")) : Results.NotFound());
-        signedIn.MapGet("/QR/GenerateURL", (string url) => Results.File(PngByteQRCodeHelper.GetQRCode(url, QRCodeGenerator.ECCLevel.Q, 8), "image/png"));
 
         app.MapGet("/media/logo.png", () => Results.File(BlankPng, "image/png"));
         app.MapGet("/bi/{**path}", (string path) => path.EndsWith("embed.js")
