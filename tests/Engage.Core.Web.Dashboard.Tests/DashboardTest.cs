@@ -129,7 +129,7 @@ public abstract class DashboardTest : BunitContext, IAsyncLifetime
     }
 
     /// <summary>Holds the user's token in the browser's storage and loads the user, as the app does at start.</summary>
-    protected async Task SignIn(string userId)
+    public async Task SignIn(string userId)
     {
         JSInterop.Setup<string>("localStorage.getItem", "bearerToken").SetResult(await Server.TokenFor(userId));
         await WebAssemblyAppHelper.Initialize();

@@ -20,10 +20,9 @@ namespace Engage.Core.Web.Dashboard.Client.Components
         private IStringLocalizer<EngageResource> localizer { get; set; }
 
         /// <summary>
-        /// The message is chosen once at initialization. A later change to RenderType is not picked
-        /// up, because OnParametersSet is not overridden.
+        /// The message is chosen each time the parameters are set, so it follows RenderType.
         /// </summary>
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         { 
 
          // Matching is exact and case-sensitive. An unknown or null RenderType leaves renderBlock

@@ -391,6 +391,7 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
             // Calls ToString on treeItem.Text, so a null Text throws here.
             selectedBusinessEntityName = treeItem.Text.ToString();
 
+            baseReportDataSetModelList = await ReportsStateObject.GetReportDataSet(this, treeItem.Id);
             await SetBusinessEntityHieararchy();
             // Clears the cached twelve-week data so a chart built for the previous entity is not
             // shown for the new one.

@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Components;
 namespace Engage.Core.Web.Dashboard.Client.Services.AppStateObjects.Reports;
 
 /// <summary>
-/// The recipient report of the picked entity and month.
+/// The reports of the picked entity: the recipients of a month and the journey events.
 /// </summary>
 public class ReportsStateObject(IEngageDataManager dataManager) : AppStateBase
 {
@@ -15,6 +15,8 @@ public class ReportsStateObject(IEngageDataManager dataManager) : AppStateBase
         IndividualRecipientReports = (await dataManager.GetIndividualRecipientReports(businessEntityId, month, year)).Items;
         NotifyStateChanged(source, "Individual Recipient Reports");
     }
+
+    public Task<List<ReportDataSetModel>> GetReportDataSet(ComponentBase source, Guid businessEntityId) => dataManager.GetReportDataSet(businessEntityId);
 
     public Task<string> GetUnmaskedFirstName(ComponentBase source, Guid traceId) => dataManager.GetUnmaskedFirstName(traceId);
 
