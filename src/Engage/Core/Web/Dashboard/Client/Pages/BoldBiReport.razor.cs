@@ -32,6 +32,7 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
    [Route("/reports")]
    [Route("/journey-reports")]
    [Route("/engagement/journey-reports")]
+   [Route("/engagement/reports")]
    public class BoldBiReport : ComponentBase
    {
       [Inject]
