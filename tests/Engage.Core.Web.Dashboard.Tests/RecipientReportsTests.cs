@@ -26,7 +26,7 @@ public class RecipientReportsTests : DashboardTest
     }
 
     private static List<string[]> Rows(IRenderedComponent<RecipientReports> page) =>
-        page.FindAll(".individual-reports__grid > tbody > tr:not(.k-detail-row)").Select(r => r.Children.Select(c => c.TextContent.Trim()).ToArray()).ToList();
+        page.FindAll(".individual-reports__grid > tbody > tr:not(.k-detail-row)").Select(r => r.Children.Where(c => !c.ClassList.Contains("k-hierarchy-cell")).Select(c => c.TextContent.Trim()).ToArray()).ToList();
 
     [Fact]
     public async Task PickingAnEntityShowsItsMaskedRecipientsAndTheEyeUnmasksOne()
@@ -41,12 +41,19 @@ public class RecipientReportsTests : DashboardTest
     }
 
     [Fact]
-    public async Task ASubscriberWithSeveralJourneysIsOneRowOfSumsAndAverages()
+    public async Task ASubscriberWithSeveralJourneysIsOneRowOfSumsAndAveragesThatOpensOnItsEntries()
     {
         var page = await PickBayview();
         var maria = Rows(page)[0];
         Assert.Equal(["Multiple", "Multiple", "Multiple", "6"], maria[3..7]);
         Assert.Equal("38%", page.Find(".individual-reports__grid > tbody > tr .tooltip-target[title$='%']").GetAttribute("title"));
+
+        Assert.Equal(["", "no-children", "no-children"], page.FindAll(".individual-reports__grid > tbody > tr").Select(r => r.ClassName ?? ""));
+        page.Find(".individual-reports__grid > tbody > tr > .k-hierarchy-cell button").Click();
+        var entries = page.FindAll(".k-detail-row .child-grid > tbody > tr").Select(r => r.Children.Skip(3).Take(3).Select(c => c.TextContent.Trim()).ToArray()).ToList();
+        Assert.Equal([["Portal", DateTime.Today.ToString("MM/'02'/yyyy"), "Knee Surgery Prep"], ["Keyword/QR Code", DateTime.Today.ToString("MM/'05'/yyyy"), "Diabetes Basics"]], entries);
+        page.Find(".individual-reports__grid > tbody > tr > .k-hierarchy-cell button").Click();
+        Assert.Empty(page.FindAll(".k-detail-row"));
     }
 
     [Fact]
