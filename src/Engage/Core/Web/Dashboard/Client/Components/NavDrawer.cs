@@ -374,10 +374,13 @@ namespace Engage.Core.Web.Dashboard.Client.Components
         {
             if (args.Key == "Enter")
             {
-                // Enter on the item whose icon is the logout icon logs out. Any other item
-                // navigates. Both calls run without being awaited.
+                // Enter on the item whose icon is the logout icon logs out, and on Help it opens the
+                // help widget as a click does. Any other item navigates. The calls run without
+                // being awaited.
                 if (item.Icon == "mdi mdi-logout-variant")
                     Logout();
+                else if (item == HelpItem)
+                    TriggerIntercom();
                 else
                     SelectAndNavigate(item);
             }
@@ -517,8 +520,7 @@ namespace Engage.Core.Web.Dashboard.Client.Components
             builder.AddAttribute(60, "id", "widget_link");
             builder.AddAttribute(61, "class", "k-drawer-item help-item " + (HelpItem == SelectedItem ? "nav-item-selected" : ""));
             builder.AddAttribute(62, "tabindex", "0");
-            // HelpItem has no Url and no logout icon, so Enter here goes through
-            // SelectAndNavigate. Clicking only calls TriggerIntercom.
+            // HelpItem has no Url, so Enter here, like a click, only calls TriggerIntercom.
             builder.AddAttribute(63, "onkeyup", (Action<KeyboardEventArgs>)(args => KeyUp(args, HelpItem)));
             builder.AddAttribute(64, "data-intercom-target", HelpItem.DataAttribute);
             builder.OpenElement(65, "span");

@@ -41,10 +41,10 @@ namespace Engage.Core.Web.Dashboard.Client.Components
         /// Runs on every TelerikTextBox value change. It stores the text first so the next render
         /// shows it and decides whether the clear button appears.
         /// </summary>
-        private void ChangeValues(string input)
+        private async Task ChangeValues(string input)
         {
             SearchValue = input;
-            ValueChangedHandler(input);
+            await ValueChangedHandler(input);
             // Re-renders so the clear button appears or disappears as soon as the text becomes
             // non-empty or empty.
             StateHasChanged();

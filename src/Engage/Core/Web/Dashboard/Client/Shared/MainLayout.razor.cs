@@ -26,7 +26,7 @@ namespace Engage.Core.Web.Dashboard.Client.Shared
   /// the media query and the profile window, sits under a TelerikRootComponent.
   /// </summary>
   [Layout(typeof(TelerikLayout))]
-  public class MainLayout : LayoutComponentBase
+  public class MainLayout : LayoutComponentBase, IDisposable
   {
     /// <summary>
     /// Filled by the component reference capture during render; it stays null until the authorized
@@ -75,10 +75,9 @@ namespace Engage.Core.Web.Dashboard.Client.Shared
     /// </summary>
     string GetUserInitials() => $"{AppState.CurrentUser?.FirstName?.FirstOrDefault()}{string.Join("",AppState.CurrentUser?.LastName?.Split(" ").Select(m => m?.FirstOrDefault()))}";
     /// <summary>
-    /// Captured once when the component is created, so the switch from pre-notice to notice text
-    /// for an outage only happens on a new layout instance.
+    /// Read on each render, so an outage's notice text replaces its pre-notice once it starts.
     /// </summary>
-    public DateTime CurrentDateTime = DateTime.Now;
+    public DateTime CurrentDateTime => DateTime.Now;
 
     protected override async Task OnInitializedAsync() {
       // Subscribes to shared state changes; Dispose removes the handler so AppState does not keep
@@ -115,7 +114,7 @@ namespace Engage.Core.Web.Dashboard.Client.Shared
       {
         var securityToken = await WebAssemblyAppHelper.GetBearerToken();
         var homePageUrl = WebAssemblyAppHelper.AppConfig.HomePageUrl;
-        var url = $"{homePageUrl}/auth?redirect={homePageUrl}&token={securityToken}";
+        var url = $"{homePageUrl}/auth?redirect={Uri.EscapeDataString(homePageUrl)}&token={Uri.EscapeDataString(securityToken)}";
         NavManager.NavigateTo(url, true);
 
       }
@@ -335,9 +334,10 @@ namespace Engage.Core.Web.Dashboard.Client.Shared
       __builder.AddMarkupContent(97, "\r\n\r\n\r\n        ");
 
       __builder.OpenComponent<TelerikWindow>(98);
-      // Visibility is driven by UserInfoVisible alone. No VisibleChanged handler is bound, so an
-      // overlay-click close does not reset the flag.
+      // Visibility is driven by UserInfoVisible, and a close by the window itself, such as an
+      // overlay click, resets the flag.
       __builder.AddAttribute(99, "Visible", UserInfoVisible);
+      __builder.AddAttribute(124, "VisibleChanged", EventCallback.Factory.Create<bool>(this, (bool visible) => UserInfoVisible = visible));
       __builder.AddAttribute(100, "CloseOnOverlayClick", true);
       __builder.AddAttribute(101, "Class", "profile-dialog");
       __builder.AddAttribute(102, "Top", "54px");

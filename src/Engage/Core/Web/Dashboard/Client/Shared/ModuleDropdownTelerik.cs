@@ -35,8 +35,8 @@ namespace Engage.Core.Web.Dashboard.Client.Shared
             // DisplayName, the first one wins.
             var subroute = ModuleItems.FirstOrDefault(x => x.DisplayName == value).Url;
             var token = await WebAssemblyAppHelper.GetBearerToken();
-            // Gives base + "/auth?redirect=" + Url + "&token=" + token.
-            string auth_url = WebAssemblyAppHelper.AppConfig.ModuleSwitcherAPXBaseUrl + "/auth?redirect=" + subroute + "&token=" + token;
+            // Gives base + "/auth?redirect=" + Url + "&token=" + token, each value URL-encoded.
+            string auth_url = WebAssemblyAppHelper.AppConfig.ModuleSwitcherAPXBaseUrl + "/auth?redirect=" + Uri.EscapeDataString(subroute) + "&token=" + Uri.EscapeDataString(token);
 
             // A full page load leaves this app, so setting SelectedModule afterwards only matters
             // if the page stays.

@@ -36,14 +36,12 @@ namespace Engage.Core.Web.Dashboard.Client.Components.App
         
         /// <summary>
         /// Writes the value before validating, so the next render reads the new Value together with
-        /// its validity state. ValueChanged fires with its default argument, so the parent receives
-        /// false rather than the result of validation.
+        /// its validity state. ValueChanged hands the parent the result of validation.
         /// </summary>
         public async Task ValueChangeHandler(string input)
         {
             Field.Value = input;
-            Field.DynamicField.IsValid(input);
-            await ValueChanged.InvokeAsync();
+            await ValueChanged.InvokeAsync(Field.DynamicField.IsValid(input));
         }
 
         /// <summary>

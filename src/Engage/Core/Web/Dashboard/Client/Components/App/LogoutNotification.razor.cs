@@ -17,10 +17,9 @@ namespace Engage.Core.Web.Dashboard.Client.Components.App
         private IStringLocalizer<EngageResource> localizer { get; set; }
         public TelerikNotification LogoutNotificationReference { get; set; }
         /// <summary>
-        /// The timer is static, so all instances share one field. Starting a second notice replaces
-        /// the reference, and the first timer keeps running without being disposed.
+        /// Each instance holds its own timer; starting a new countdown disposes the earlier one.
         /// </summary>
-        private static Timer _timer;
+        private Timer _timer;
         [Parameter]
         public string PrimaryMessage { get; set; }
         [Parameter]
@@ -49,8 +48,9 @@ namespace Engage.Core.Web.Dashboard.Client.Components.App
 
         public void StartTimer()
         {
-            // Ticks every 1000 ms. Each call to StartTimer creates a new timer and leaves any
-            // earlier one enabled.
+            // Ticks every 1000 ms. Each call to StartTimer disposes any earlier timer and creates
+            // a new one.
+            _timer?.Dispose();
             _timer = new System.Timers.Timer(1000);
             _timer.Elapsed += CountdownTimer;
             _timer.Enabled = true;
@@ -80,7 +80,6 @@ namespace Engage.Core.Web.Dashboard.Client.Components.App
 
         public void Dispose()
         {
-            // This disposes whichever timer the shared static field currently holds.
             _timer?.Dispose();
         }
 

@@ -34,13 +34,12 @@ namespace Engage.Core.Web.Dashboard.Client.Components.App
 
         /// <summary>
         /// The value is updated before validation so the render that follows shows the new state.
-        /// ValueChanged is invoked with its default bool.
+        /// ValueChanged is invoked with the validation result.
         /// </summary>
         public async Task ValueChangeHandler(string input)
         {
             Field.Value = input;
-            Field.DynamicField.IsValid(input);
-            await ValueChanged.InvokeAsync();
+            await ValueChanged.InvokeAsync(Field.DynamicField.IsValid(input));
         }
 
         /// <summary>

@@ -23,14 +23,13 @@ namespace Engage.Core.Web.Dashboard.Client.Components.App
         public EventCallback<bool> ValueChanged { get; set; }
 
         /// <summary>
-        /// Stores the input, validates it, then notifies the parent. ValueChanged carries its
-        /// default bool, not the validation result.
+        /// Stores the input, validates it, then notifies the parent. ValueChanged carries the
+        /// validation result.
         /// </summary>
         public async Task ValueChangeHandler(string input)
         {
             Field.Value = input;
-            Field.DynamicField.IsValid(input);
-            await ValueChanged.InvokeAsync();
+            await ValueChanged.InvokeAsync(Field.DynamicField.IsValid(input));
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)

@@ -32,9 +32,9 @@ namespace Engage.Core.Web.Dashboard.Client.Components.Portal
         [Parameter] public string DefaultLanguage { get; set; }
 
 
-        public async Task ValueChangeHandler()
+        public async Task ValueChangeHandler(bool isValid)
         {
-            await ValueChanged.InvokeAsync();
+            await ValueChanged.InvokeAsync(isValid);
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)

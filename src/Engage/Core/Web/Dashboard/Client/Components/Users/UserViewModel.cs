@@ -25,11 +25,11 @@ namespace Engage.Core.Web.Dashboard.Client.Components.Users
             {
                 if (ConnectionType.Equals(Auth0ConnectionType.EmailPasscode))
                 {
-                    return "One-time passcode via SMS";
+                    return "One-time passcode via email";
                 }
                 else if (ConnectionType.Equals(Auth0ConnectionType.SMSPasscode))
                 {
-                    return "One-time passcode via email";
+                    return "One-time passcode via SMS";
                 }
                 else
                 {

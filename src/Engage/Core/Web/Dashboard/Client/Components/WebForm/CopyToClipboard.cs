@@ -26,14 +26,14 @@ namespace Engage.Core.Web.Dashboard.Client.Components.WebForm
         private IJSRuntime JSInterop { get; set; }
 
         /// <summary>
-        /// The module is imported again on every click, because the reference is not cached or
-        /// disposed. The copy itself happens in copyText inside js/webForm.js.
+        /// The module is imported again on every click, and its reference is disposed after the
+        /// copy. The copy itself happens in copyText inside js/webForm.js.
         /// </summary>
         private async Task CopyTextToClipboard()
         {
             // The path is relative to the app base, so js/webForm.js must be served from wwwroot
             // under that name.
-            var module = await JSInterop.InvokeAsync<IJSInProcessObjectReference>("import", "./js/webForm.js");
+            await using var module = await JSInterop.InvokeAsync<IJSInProcessObjectReference>("import", "./js/webForm.js");
             await module.InvokeVoidAsync("copyText", JourneyUrl);
         }
 

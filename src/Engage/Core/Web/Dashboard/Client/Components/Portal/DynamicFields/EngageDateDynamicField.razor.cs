@@ -44,9 +44,7 @@ namespace Engage.Core.Web.Dashboard.Client.Components.Portal.DynamicFields
             Field.Value = val;
 
             // Assumes the field's type is Date so DynamicField is not null.
-            Field.DynamicField.IsValid(val);
-
-            await ValueChanged.InvokeAsync();
+            await ValueChanged.InvokeAsync(Field.DynamicField.IsValid(val));
         }
 
         protected override Task OnInitializedAsync()
