@@ -5,6 +5,14 @@ namespace Engage.Core.Web.Dashboard.Tests;
 
 public class TelerikReportTests : DashboardTest
 {
+    /// <summary>Bayview also has a row without a journey.</summary>
+    protected override Task<RunningServer> StartServer() => RunningServer.Start(data => data["reportEvents"].AsArray().Add(new JsonObject
+    {
+        ["businessEntityId"] = "e0000000-0000-4000-8000-000000000002", ["eventDate"] = "1/5/2026", ["eventType"] = "Opt Out",
+        ["engageRecipientId"] = "r-900", ["videoLengthSeconds"] = "0", ["videoTimeWatchedSeconds"] = "0",
+        ["journeyId"] = Guid.Empty.ToString(), ["compiledJourneyName"] = "No journey"
+    }));
+
     /// <summary>Picks Bayview Clinic and waits for its journeys after the placeholder.</summary>
     public static async Task<IRenderedComponent<TelerikReport>> PickBayview(DashboardTest test)
     {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Engage.Core.Web.Dashboard.Client.Pages;
 
 namespace Engage.Core.Web.Dashboard.Tests;
@@ -35,5 +36,22 @@ public class WebFormTests : DashboardTest
         var page = await PickBayview();
         page.FindAll("#filter-value")[1].Input("diab");
         page.WaitForAssertion(() => Assert.Equal("Diabetes Basics", Assert.Single(page.FindAll(".webform__grid tbody tr")).QuerySelector("td").TextContent.Trim()));
+
+        page.Find(".searchbar__btn").Click();
+        page.WaitForAssertion(() => Assert.Equal(2, page.FindAll(".webform__grid tbody tr").Count), TimeSpan.FromSeconds(10));
+    }
+
+    [Fact]
+    public async Task AJourneyWithoutTheUsersLanguageShowsItsQrCodeWithoutExplainer()
+    {
+        await SignIn(RunningServer.Developer);
+        CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("es-ES");
+        var page = Render<WebForm>();
+        page.FindAll(".listview__list > div").Single(e => e.TextContent == "Cedar Park Clinic").Click();
+        page.WaitForAssertion(() => Assert.Single(page.FindAll(".webform__grid tbody tr")), TimeSpan.FromSeconds(10));
+
+        page.Find(".webform__button").Click();
+        page.WaitForAssertion(() => Assert.Contains("Cedar Park Clinic", page.Find(".k-dialog").TextContent), TimeSpan.FromSeconds(10));
+        Assert.False(Renderer.UnhandledException.IsCompleted);
     }
 }

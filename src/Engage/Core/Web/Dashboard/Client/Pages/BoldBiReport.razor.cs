@@ -113,11 +113,11 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
          // publishers wait for a user pick.
          if (userinfo.Where(m => m.Type == BusinessEntityType.Publisher).ToList().Count == 1)
          {
-            // The item is built from the first entry of AccessibleEntities.
+            // The item is built from the one publisher among AccessibleEntities.
             TreeItem item = new TreeItem()
             {
-               Id = userinfo.FirstOrDefault().Id,
-               Text = userinfo.FirstOrDefault().Title,
+               Id = userinfo.FirstOrDefault(m => m.Type == BusinessEntityType.Publisher).Id,
+               Text = userinfo.FirstOrDefault(m => m.Type == BusinessEntityType.Publisher).Title,
                HasChildren = false,
                ParentName = string.Empty,
             };
@@ -201,21 +201,18 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
                cardBuilder.AddAttribute(26, "Class", "row portal-page-row report-ui-components");
                cardBuilder.AddAttribute(27, "ChildContent", (RenderFragment)(bodyBuilder =>
                {
-                  // Same publisher-count rule as OnInitializedAsync: the entity list appears only
-                  // with exactly one publisher.
-                  if (this.AppState.CurrentAllUserInfo.AccessibleEntities.Where(m => m.Type == BusinessEntityType.Publisher).ToList().Count == 1)
-                  {
-                     bodyBuilder.OpenElement(28, "div");
-                     bodyBuilder.AddAttribute(29, "class", "col-lg-3  treeview-col mt-2");
-                     bodyBuilder.OpenComponent<EntityListView>(30);
-                     bodyBuilder.AddAttribute(31, "TreeItemSelected", EventCallback.Factory.Create<TreeItem>(this, TreeItemSelectHandler));
-                     bodyBuilder.CloseComponent();
-                     bodyBuilder.CloseElement();
+                  // The entity list appears whatever the publisher count, so a user with zero or
+                  // several publishers picks an entity there.
+                  bodyBuilder.OpenElement(28, "div");
+                  bodyBuilder.AddAttribute(29, "class", "col-lg-3  treeview-col mt-2");
+                  bodyBuilder.OpenComponent<EntityListView>(30);
+                  bodyBuilder.AddAttribute(31, "TreeItemSelected", EventCallback.Factory.Create<TreeItem>(this, TreeItemSelectHandler));
+                  bodyBuilder.CloseComponent();
+                  bodyBuilder.CloseElement();
 
-                     bodyBuilder.OpenComponent<CardSeparator>(32);
-                     bodyBuilder.AddAttribute(33, "Orientation", CardOrientation.Vertical);
-                     bodyBuilder.CloseComponent();
-                  }
+                  bodyBuilder.OpenComponent<CardSeparator>(32);
+                  bodyBuilder.AddAttribute(33, "Orientation", CardOrientation.Vertical);
+                  bodyBuilder.CloseComponent();
 
                   bodyBuilder.OpenElement(34, "div");
                   // Bootstrap's d-none d-sm-block hides the dashboard column on extra-small

@@ -112,9 +112,7 @@ public partial class Portal : ComponentBase, IDisposable
         // directly; the markup repeats this same count test to choose the single-location layout.
         if (AppState.CurrentAllUserInfo.AccessibleEntities.Where(m => m.Type == BusinessEntityType.Location).ToList().Count == 1)
         {
-            // This takes the first accessible entity of any type, not the first entity of type
-            // Location, so it only picks the single location when that location comes first.
-            var location = AppState.CurrentAllUserInfo.AccessibleEntities.First();
+            var location = AppState.CurrentAllUserInfo.AccessibleEntities.First(m => m.Type == BusinessEntityType.Location);
             SelectedEntity = new TreeItem()
             {
                 HasChildren = false,
@@ -220,9 +218,9 @@ public partial class Portal : ComponentBase, IDisposable
     {
         if (input is null)
         {
-            // This assigns the same list instance as JourneyList, so later in-place clears of
-            // FilteredJourneys also empty JourneyList.
-            FilteredJourneys = JourneyList;
+            // Refilled in place, so FilteredJourneys never shares JourneyList's instance.
+            FilteredJourneys.List.Clear();
+            FilteredJourneys.List.AddRange(JourneyList.List);
             SearchValue = false;
         }
         else

@@ -102,7 +102,7 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
 
             if (AppState.CurrentAllUserInfo.AccessibleEntities.Where(m => m.Type == BusinessEntityType.Community).ToList().Count == 1)
             {
-                var entity = AppState.CurrentAllUserInfo.AccessibleEntities.First();
+                var entity = AppState.CurrentAllUserInfo.AccessibleEntities.First(m => m.Type == BusinessEntityType.Community);
 
                 SelectedEntity = new TreeItem()
                 {

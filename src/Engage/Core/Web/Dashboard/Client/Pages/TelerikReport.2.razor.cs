@@ -248,11 +248,15 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
             if (XAxisMode == XAxisMode.Monthly)
             {
                 string[] arrKey = Key.Split("-");
-                // A monthly key becomes text such as "Jun-2024", which does not fit the M/d/yyyy
-                // pattern below.
+                // A monthly key becomes text such as "Jun-2024", read with the month names of the
+                // culture that GetGroupByType wrote it in.
                 var savedDate = arrKey[0] + "-20" + arrKey[1];
-                var date = DateTime.ParseExact(savedDate, "M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                var date = DateTime.ParseExact(savedDate, "MMM-yyyy", System.Globalization.CultureInfo.CurrentCulture);
                 return date;
+            }
+            if (XAxisMode == XAxisMode.Yearly)
+            {
+                return DateTime.ParseExact(Key, "yyyy", System.Globalization.CultureInfo.InvariantCulture);
             }
             var date1 = DateTime.ParseExact(Key, "M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
             return date1;
@@ -278,13 +282,12 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
             {
                 try
                 {
-                    // ParseExact on the grouping key only works when the key is a daily M/d/yyyy
-                    // date; otherwise the catch skips the entry silently.
-                    lstDate.Add(DateTime.ParseExact(RankingData.Key, "M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture));
+                    // The grouping key is read back in the same x-axis mode that wrote it.
+                    lstDate.Add(GetDateByFormattedStringDate(RankingData.Key));
                     lstSMBData.Add(new SMBReportModel()
                     {
                         PatientStartCount = RankingData.Count(),
-                        DatePart = DateTime.ParseExact(RankingData.Key, "M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture),
+                        DatePart = GetDateByFormattedStringDate(RankingData.Key),
                     });
                 }
                 catch (Exception)
@@ -317,11 +320,11 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
             {
                 try
                 {
-                    lstDate.Add(DateTime.ParseExact(RankingData.Key, "M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture));
+                    lstDate.Add(GetDateByFormattedStringDate(RankingData.Key));
                     lstSMBData.Add(new SMBReportModel()
                     {
                         PatientStartCount = RankingData.Count(),
-                        DatePart = DateTime.ParseExact(RankingData.Key, "M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture),
+                        DatePart = GetDateByFormattedStringDate(RankingData.Key),
                     });
                 }
                 catch (Exception)
@@ -342,7 +345,7 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
             {
                 foreach (var rankingData in CountRankingDataByDateAlreadyOptedInData)
                 {
-                    var date = DateTime.ParseExact(rankingData.Key, "M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                    var date = GetDateByFormattedStringDate(rankingData.Key);
                     if (smbData.DatePart.Date == date.Date)
                     {
                         smbData.PatientOptinRateCount = rankingData.Count();

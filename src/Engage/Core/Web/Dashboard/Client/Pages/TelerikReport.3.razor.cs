@@ -10,10 +10,10 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
     {
         public async Task SetPatientStartMethodReportData()
         {
-            // Events are bucketed by formatted date, so each row holds one day's count per entry
-            // channel, sorted ascending by date.
+            // Events are bucketed by their x-axis key, so each row holds one day's, month's or
+            // year's count per entry channel, sorted ascending by date.
             List<SMBReportModel> list = TwelveWeeksLookBackReportDataSetModelList.Where(x => patientStartMethod.Contains(x.EventType))
-                .GroupBy(x => new { DatePart = GetDateByFormattedStringDate(x.EventDate) })
+                .GroupBy(x => new { DatePart = GetDateByFormattedStringDate(GetGroupByType(x.EventDate)) })
                 .Select(g => new SMBReportModel
                 {
                     DatePart = g.Key.DatePart,

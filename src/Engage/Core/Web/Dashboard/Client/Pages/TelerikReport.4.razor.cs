@@ -46,7 +46,7 @@ public partial class TelerikReport
         }
         else if (((dynamic)PatientStartsByDate.Key).EventType == "Entry Point:RecipientSignupForm")
         {
-            sMBReportModel.Integration = PatientStartsByDate.Count();
+            sMBReportModel.RecipientSingupForm = PatientStartsByDate.Count();
             sMBReportModel.DatePart = DateTime.ParseExact(((dynamic)PatientStartsByDate.Key).V, "M/d/yyyy", CultureInfo.InvariantCulture);
             if (!IsRecipientSignUpFormExists)
             {

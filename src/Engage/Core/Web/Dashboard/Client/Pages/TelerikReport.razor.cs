@@ -263,7 +263,7 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
             List<ReportsJourneyModel> listReportsJourneyModel = new List<ReportsJourneyModel>();
 
             listReportsJourneyModel = baseReportDataSetModelList.DistinctBy(m => new { m.BusinessEntityId, m.JourneyId })
-                .Where(x => x.BusinessEntityId.ToString() == businessEntityId && (x.JourneyId != Guid.Empty || x.JourneyId.ToString() != "NULL")).DistinctBy(x => x.JourneyId)
+                .Where(x => x.BusinessEntityId.ToString() == businessEntityId && (x.JourneyId != Guid.Empty && x.JourneyId.ToString() != "NULL")).DistinctBy(x => x.JourneyId)
                 .Select(c => new ReportsJourneyModel()
                 {
                     Id = c.JourneyId.ToString(),
@@ -300,7 +300,7 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
             // Pairs are deduplicated first, then the list is filtered to the one entity, then
             // deduplicated again by journey, so each journey is listed once.
             listReportsJourneyModel = baseReportDataSetModelList.DistinctBy(m => new { m.BusinessEntityId, m.JourneyId })
-                .Where(x => x.BusinessEntityId.ToString() == businessEntityId && (x.JourneyId != Guid.Empty || x.JourneyId.ToString() != "NULL")).DistinctBy(x => x.JourneyId)
+                .Where(x => x.BusinessEntityId.ToString() == businessEntityId && (x.JourneyId != Guid.Empty && x.JourneyId.ToString() != "NULL")).DistinctBy(x => x.JourneyId)
                 .Select(c => new ReportsJourneyModel()
                 {
                     Id = c.JourneyId.ToString(),
@@ -364,10 +364,8 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
 
         public async Task JourneyOnChangeHandler()
         {
-            // The flag is set true before the id is checked, so choosing the placeholder again
-            // still leaves IsApplyButtonEnabled true; only the CSS class tracks the real
-            // selection.
-            IsApplyButtonEnabled = true;
+            // Like the CSS class, the flag follows whether a real journey is selected.
+            IsApplyButtonEnabled = selectedJourneyId != null && selectedJourneyId != Guid.Empty.ToString();
             IsGenerateReportClicked = false;
             Console.WriteLine("Selected Journey Id:::::" + selectedJourneyId);
             if (selectedJourneyId != null && selectedJourneyId != Guid.Empty.ToString())
@@ -414,6 +412,7 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
             selectedBusinessEntity = BusinessEntityList.Where(x => x.Id == selectedBusinessEntityId).FirstOrDefault();
 
             reportsJourneyModelList = new List<ReportsJourneyModel>();
+            selectedJourneyId = Guid.Empty.ToString();
 
             // An entity missing from BusinessEntityList, or one with the all-zero id, gets no
             // journey list, leaving SelectedBusinessEntityJourneyList empty.
@@ -436,9 +435,8 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
 
                 selectedJourneyName = SelectedBusinessEntityJourneyList != null && SelectedBusinessEntityJourneyList.FirstOrDefault() != null ? SelectedBusinessEntityJourneyList.FirstOrDefault().Name : "";
             }
-            // Right after a tree pick, selectedJourneyId is the inserted placeholder, so the
-            // button starts disabled; if the entity was not found, the id is left as it was
-            // before.
+            // Right after a tree pick, selectedJourneyId is the inserted placeholder, or the
+            // all-zero id when the entity was not found, so the button starts disabled.
             IsApplyButtonEnabled = (Guid.Empty.ToString() == selectedJourneyId) ? false : true;
             StateHasChanged();
         }

@@ -74,8 +74,8 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
         private string GridPagerInfo
         {
             // Pager text computed from GridPage and GridPageSize (6). Page 2 gives "7 - 12 of N";
-            // the upper bound is not clamped, so the last page of 8 items reads "7 - 12 of 8".
-            get { return $"{((GridPage - 1) * GridPageSize)+1} - {((GridPage) * GridPageSize)} of {GridTotal.ToString("n0")} {this.localizer["journeys"]}"; }
+            // the upper bound is clamped, so the last page of 8 items reads "7 - 8 of 8".
+            get { return $"{((GridPage - 1) * GridPageSize)+1} - {Math.Min(GridPage * GridPageSize, GridTotal)} of {GridTotal.ToString("n0")} {this.localizer["journeys"]}"; }
         }
 
         private int GridPage { get; set; } = 1;
@@ -224,12 +224,12 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
         }
 
         /// <summary>
-        /// Unlike an empty search, this refetches journeys from the API, and the result is not
-        /// restricted to enabled ones.
+        /// Unlike an empty search, this refetches journeys from the API; as on a unit pick, only
+        /// enabled ones are listed.
         /// </summary>
         private async Task ClearSearchHandler()
         {
-            JourneyList = await DataManager.GetJourneysByBusinessEntityId(CurrentEntity.Id, PlannedOutageFeature.Engagement);
+            JourneyList = (await DataManager.GetJourneysByBusinessEntityId(CurrentEntity.Id, PlannedOutageFeature.Engagement)).Where(m => m.IsEnabled).ToList();
             FilteredJourneys.Clear();
             FilteredJourneys.AddRange(JourneyList);
             TotalDisplayedJourneys = FilteredJourneys.Count();
@@ -275,10 +275,10 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
             // text into it.
             WebFormDialogRef.Show();
             
-            // Uses the entry for the user's current language; FirstOrDefault yields null if that
-            // language has no entry.
+            // Uses the entry for the user's current language; without one there is no explainer
+            // text.
             ExplainerText = WebFormStateObject.ActiveJourneySelection.LocalizationData.Where(m => m.Language == WebAssemblyAppHelper.CurrentUserLanguage).FirstOrDefault()
-                .DigitalCardExplainerText;
+                ?.DigitalCardExplainerText;
             
             StateHasChanged();
         }
