@@ -50,10 +50,10 @@ public class RecipientReportsTests : DashboardTest
 
         Assert.Equal(["", "no-children", "no-children"], page.FindAll(".individual-reports__grid > tbody > tr").Select(r => r.ClassName ?? ""));
         page.Find(".individual-reports__grid > tbody > tr > .k-hierarchy-cell button").Click();
-        var entries = page.FindAll(".k-detail-row .child-grid > tbody > tr").Select(r => r.Children.Skip(3).Take(3).Select(c => c.TextContent.Trim()).ToArray()).ToList();
-        Assert.Equal([["Portal", DateTime.Today.ToString("MM/'02'/yyyy"), "Knee Surgery Prep"], ["Keyword/QR Code", DateTime.Today.ToString("MM/'05'/yyyy"), "Diabetes Basics"]], entries);
+        page.WaitForAssertion(() => Assert.Equal([["Portal", DateTime.Today.ToString("MM/'02'/yyyy"), "Knee Surgery Prep"], ["Keyword/QR Code", DateTime.Today.ToString("MM/'05'/yyyy"), "Diabetes Basics"]],
+            page.FindAll(".k-detail-row .child-grid > tbody > tr").Select(r => r.Children.Skip(3).Take(3).Select(c => c.TextContent.Trim()).ToArray())));
         page.Find(".individual-reports__grid > tbody > tr > .k-hierarchy-cell button").Click();
-        Assert.Empty(page.FindAll(".k-detail-row"));
+        page.WaitForAssertion(() => Assert.Empty(page.FindAll(".k-detail-row")));
     }
 
     [Fact]
