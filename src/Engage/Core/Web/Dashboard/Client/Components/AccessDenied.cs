@@ -12,15 +12,15 @@ namespace Engage.Core.Web.Dashboard.Client.Components
     {
         [Inject]
         private IStringLocalizer<EngageResource> localizer { get; set; }
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "span");
-            __builder.AddAttribute(1, "style", "color:#c00;font-weight:900;");
-            __builder.AddMarkupContent(2, "<span class=\"oi oi-circle-x\"></span> ");
+            builder.OpenElement(0, "span");
+            builder.AddAttribute(1, "style", "color:#c00;font-weight:900;");
+            builder.AddMarkupContent(2, "<span class=\"oi oi-circle-x\"></span> ");
             // If the key is missing, IStringLocalizer returns the key name itself, so
             // "access-denied" would be shown.
-            __builder.AddContent(3, (string)(localizer["access-denied"]));
-            __builder.CloseElement();
+            builder.AddContent(3, (string)localizer["access-denied"]);
+            builder.CloseElement();
         }
     }
 }

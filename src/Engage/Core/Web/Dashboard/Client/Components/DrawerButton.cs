@@ -8,7 +8,7 @@ namespace Engage.Core.Web.Dashboard.Client.Components
     /// </summary>
     public class DrawerButton : ComponentBase
     {
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
         }
     }

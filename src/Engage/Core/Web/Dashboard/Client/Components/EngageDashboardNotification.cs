@@ -11,19 +11,19 @@ namespace Engage.Core.Web.Dashboard.Client.Components
     public class EngageDashboardNotification : ComponentBase
     {
         private TelerikNotification engageNotification;
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenComponent<Telerik.Blazor.Components.TelerikNotification>(0);
+            builder.OpenComponent<TelerikNotification>(0);
             // The class name "high-zindex" is there to keep pop-ups above dialogs and overlays.
-            __builder.AddAttribute(1, "Class", "high-zindex");
+            builder.AddAttribute(1, "Class", "high-zindex");
             // The reference is assigned only after the first render, so ShowNotification must not
             // be called before this component has rendered.
-            __builder.AddComponentReferenceCapture(2, (__value) =>
+            builder.AddComponentReferenceCapture(2, (value) =>
             {
-                engageNotification = (Telerik.Blazor.Components.TelerikNotification)__value;
+                engageNotification = (TelerikNotification)value;
             }
             );
-            __builder.CloseComponent();
+            builder.CloseComponent();
         }
 
         /// <summary>

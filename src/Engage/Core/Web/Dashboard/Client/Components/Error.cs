@@ -13,16 +13,16 @@ namespace Engage.Core.Web.Dashboard.Client.Components
         [Parameter]
         public RenderFragment ChildContent { get; set; }
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenComponent<CascadingValue<Error>>(0);
-            __builder.AddAttribute(1, "Value", this);
-            __builder.AddAttribute(2, "ChildContent", (RenderFragment)((RenderTreeBuilder __builder2) =>
+            builder.OpenComponent<CascadingValue<Error>>(0);
+            builder.AddAttribute(1, "Value", this);
+            builder.AddAttribute(2, "ChildContent", (RenderFragment)((RenderTreeBuilder content) =>
             {
-                __builder2.AddContent(3, ChildContent);
+                content.AddContent(3, ChildContent);
             }
             ));
-            __builder.CloseComponent();
+            builder.CloseComponent();
         }
 
         /// <summary>

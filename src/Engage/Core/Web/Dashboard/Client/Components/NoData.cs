@@ -50,15 +50,15 @@ namespace Engage.Core.Web.Dashboard.Client.Components
         }
     }
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "no-data");
-            __builder.AddAttribute(2, "b-dnsr7yyzib");
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "no-data");
+            builder.AddAttribute(2, "b-dnsr7yyzib");
             // Rendered as raw HTML so the h5 and p tags take effect. The localized strings are
             // therefore inserted without encoding.
-            __builder.AddContent(3, (MarkupString)renderBlock);
-            __builder.CloseElement();
+            builder.AddContent(3, (MarkupString)renderBlock);
+            builder.CloseElement();
         }
     }
 }

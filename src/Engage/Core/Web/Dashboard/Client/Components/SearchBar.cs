@@ -61,42 +61,42 @@ namespace Engage.Core.Web.Dashboard.Client.Components
             await ClearSearchClick.InvokeAsync();
         }
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "searchbar");
-            __builder.OpenComponent<TelerikFontIcon>(2);
-            __builder.AddAttribute(3, "IconClass", "mdi mdi-magnify");
-            __builder.AddAttribute(4, "Class", "searchbar__icon");
-            __builder.CloseComponent();
-            __builder.AddMarkupContent(5, "\r\n    ");
-            __builder.OpenComponent<TelerikTextBox>(6);
-            __builder.AddAttribute(7, "Value", SearchValue);
-            __builder.AddAttribute(8, "ValueChanged", EventCallback.Factory.Create<string>(this, (string input) => ChangeValues(input)));
-            __builder.AddAttribute(9, "Id", "filter-value");
-            __builder.AddAttribute(10, "Class", "searchbar__text");
-            __builder.AddAttribute(11, "Placeholder", Placeholder);
-            __builder.CloseComponent();
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "searchbar");
+            builder.OpenComponent<TelerikFontIcon>(2);
+            builder.AddAttribute(3, "IconClass", "mdi mdi-magnify");
+            builder.AddAttribute(4, "Class", "searchbar__icon");
+            builder.CloseComponent();
+            builder.AddMarkupContent(5, "\r\n    ");
+            builder.OpenComponent<TelerikTextBox>(6);
+            builder.AddAttribute(7, "Value", SearchValue);
+            builder.AddAttribute(8, "ValueChanged", EventCallback.Factory.Create<string>(this, (string input) => ChangeValues(input)));
+            builder.AddAttribute(9, "Id", "filter-value");
+            builder.AddAttribute(10, "Class", "searchbar__text");
+            builder.AddAttribute(11, "Placeholder", Placeholder);
+            builder.CloseComponent();
             // The clear button only exists while there is text, so an empty box shows just the
             // icon and the input.
             if (!string.IsNullOrEmpty(SearchValue))
             {
-                __builder.OpenComponent<TelerikButton>(12);
-                __builder.AddAttribute(13, "Class", "searchbar__btn hover-tooltip");
-                __builder.AddAttribute(14, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ClearSearch));
-                __builder.AddAttribute(15, "ChildContent", (RenderFragment)((__builder2) =>
+                builder.OpenComponent<TelerikButton>(12);
+                builder.AddAttribute(13, "Class", "searchbar__btn hover-tooltip");
+                builder.AddAttribute(14, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ClearSearch));
+                builder.AddAttribute(15, "ChildContent", (RenderFragment)((content) =>
                 {
-                    __builder2.AddContent(16, "X");
+                    content.AddContent(16, "X");
                 }
                 ));
-                __builder.CloseComponent();
+                builder.CloseComponent();
             }
-            __builder.CloseElement();
-            __builder.AddMarkupContent(17, "\r\n\r\n");
+            builder.CloseElement();
+            builder.AddMarkupContent(17, "\r\n\r\n");
             // Scoped styles emitted inline with the component. The clear button is pulled 35px
             // left over the right end of the text box, and its high z-index keeps it clickable
             // above the input.
-            __builder.AddMarkupContent(18, "<style>\r\n \r\n    .searchbar__icon {\r\n        position: absolute;\r\n        z-index: 1;\r\n        top: 1;\r\n        padding: 7px 10px 8px 10px;\r\n    }\r\n\r\n    .searchbar__text {\r\n        padding-left: 8px;\r\n        padding-right: 8px;\r\n        border-radius: 13px;\r\n    }\r\n\r\n    .searchbar__btn {\r\n        background: none;\r\n        border: none;\r\n        position: absolute;\r\n        top: 1;\r\n        z-index: 1000;\r\n        color: darkgray;\r\n        transform: translateX(-35px);\r\n    }\r\n\r\n        .searchbar__btn:hover {\r\n            background: none;\r\n            border: none;\r\n            cursor: pointer;\r\n        }\r\n\r\n</style>");
+            builder.AddMarkupContent(18, "<style>\r\n \r\n    .searchbar__icon {\r\n        position: absolute;\r\n        z-index: 1;\r\n        top: 1;\r\n        padding: 7px 10px 8px 10px;\r\n    }\r\n\r\n    .searchbar__text {\r\n        padding-left: 8px;\r\n        padding-right: 8px;\r\n        border-radius: 13px;\r\n    }\r\n\r\n    .searchbar__btn {\r\n        background: none;\r\n        border: none;\r\n        position: absolute;\r\n        top: 1;\r\n        z-index: 1000;\r\n        color: darkgray;\r\n        transform: translateX(-35px);\r\n    }\r\n\r\n        .searchbar__btn:hover {\r\n            background: none;\r\n            border: none;\r\n            cursor: pointer;\r\n        }\r\n\r\n</style>");
         }
     }
 }

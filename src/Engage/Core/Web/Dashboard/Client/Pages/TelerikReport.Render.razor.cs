@@ -583,8 +583,8 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
                     axes.AddAttribute(16, "Type", ChartCategoryAxisType.Date);
                     // Min and Max are boxed to object because the attribute is untyped; together
                     // they fix the axis range so empty weeks at either end still get a category.
-                    axes.AddAttribute(17, "Min", (object)FromDate);
-                    axes.AddAttribute(18, "Max", (object)ToDate);
+                    axes.AddAttribute(17, "Min", FromDate);
+                    axes.AddAttribute(18, "Max", ToDate);
                     axes.AddAttribute(19, "ChildContent", (RenderFragment)(axis =>
                     {
                         axis.OpenComponent<ChartCategoryAxisLabels>(20);
@@ -592,7 +592,7 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
                         axis.AddAttribute(22, "ChildContent", (RenderFragment)(labels =>
                         {
                             labels.OpenComponent<ChartCategoryAxisLabelsRotation>(23);
-                            labels.AddAttribute(24, "Angle", (object)(-45));
+                            labels.AddAttribute(24, "Angle", -45);
                             labels.CloseComponent();
                         }));
                         axis.CloseComponent();

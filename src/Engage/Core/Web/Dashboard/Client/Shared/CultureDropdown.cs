@@ -93,27 +93,27 @@ namespace Engage.Core.Web.Dashboard.Client.Shared
             }
         }
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "select");
-            __builder.AddAttribute(1, "class", "form-control mb-2 culture-dropdown");
-            __builder.AddAttribute(2, "id", "culture-for-boldbi");
-            __builder.AddAttribute(3, "style", "width:175px;");
-            __builder.AddAttribute(4, "value", BindConverter.FormatValue<System.Globalization.CultureInfo>(Culture));
-            __builder.AddAttribute(5, "onchange", Microsoft.AspNetCore.Components.EventCallback.Factory.CreateBinder<System.Globalization.CultureInfo>((object)this, (System.Globalization.CultureInfo __value) => Culture = __value, Culture));
-            __builder.SetUpdatesAttributeName("value");
+            builder.OpenElement(0, "select");
+            builder.AddAttribute(1, "class", "form-control mb-2 culture-dropdown");
+            builder.AddAttribute(2, "id", "culture-for-boldbi");
+            builder.AddAttribute(3, "style", "width:175px;");
+            builder.AddAttribute(4, "value", BindConverter.FormatValue<CultureInfo>(Culture));
+            builder.AddAttribute(5, "onchange", EventCallback.Factory.CreateBinder<CultureInfo>(this, (CultureInfo value) => Culture = value, Culture));
+            builder.SetUpdatesAttributeName("value");
 
             // The hidden entry stays in DropdownItems, so it can still set AppState when it is the
             // current culture.
             foreach (DropdownCulture culture in DropdownItems.Where(culture => culture.DropdownName != "Español (EE. UU.)"))
             {
-                __builder.OpenElement(6, "option");
-                __builder.AddAttribute(7, "value", culture.Culture);
-                __builder.AddContent(8, culture.DropdownName);
-                __builder.CloseElement();
+                builder.OpenElement(6, "option");
+                builder.AddAttribute(7, "value", culture.Culture);
+                builder.AddContent(8, culture.DropdownName);
+                builder.CloseElement();
             }
 
-            __builder.CloseElement();
+            builder.CloseElement();
         }
 
     }

@@ -3,6 +3,7 @@ using Engage.Core.Helpers;
 using static Engage.Core.Web.Dashboard.Client.Components.NavDrawer;
 using Engage.Core.Web.Dashboard.Client.Services;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Localization;
@@ -22,15 +23,15 @@ namespace Engage.Core.Web.Dashboard.Client.Shared
     /// </summary>
     public class EngageLayout : LayoutComponentBase
     {
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenComponent<TelerikRootComponent>(0);
-            __builder.AddAttribute(1, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)(__builder2 =>
+            builder.OpenComponent<TelerikRootComponent>(0);
+            builder.AddAttribute(1, "ChildContent", (RenderFragment)(content =>
             {
                 // Body is the routed page, rendered as the root's child content.
-                __builder2.AddContent(2, Body);
+                content.AddContent(2, Body);
             }));
-            __builder.CloseComponent();
+            builder.CloseComponent();
         }
     }
 }

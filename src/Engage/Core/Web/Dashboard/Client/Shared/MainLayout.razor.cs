@@ -129,244 +129,244 @@ namespace Engage.Core.Web.Dashboard.Client.Shared
     /// content takes 6–120 and the not-authorized branch starts at 121, so both can share one
     /// numbering space.
     /// </summary>
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-      __builder.OpenComponent<TelerikMediaQuery>(0);
-      __builder.AddAttribute(1, "Media", WebAssemblyGlobals.MediumScreenMediaQuery);
+      builder.OpenComponent<TelerikMediaQuery>(0);
+      builder.AddAttribute(1, "Media", WebAssemblyGlobals.MediumScreenMediaQuery);
       // The media query reports whether the medium-screen breakpoint matches, and the header and
       // notices panel switch layout based on it.
-      __builder.AddAttribute(2, "OnChange", EventCallback.Factory.Create<bool>(this, (bool doesMatch) => { isSmallToMedScreen = doesMatch; }));
-      __builder.CloseComponent();
-      __builder.AddMarkupContent(3, "\r\n\r\n");
-      __builder.OpenComponent<AuthorizeView>(4);
-      __builder.AddAttribute(5, "Authorized", (RenderFragment<AuthenticationState>)(context => RenderAuthorizedContent));
+      builder.AddAttribute(2, "OnChange", EventCallback.Factory.Create<bool>(this, (bool doesMatch) => { isSmallToMedScreen = doesMatch; }));
+      builder.CloseComponent();
+      builder.AddMarkupContent(3, "\r\n\r\n");
+      builder.OpenComponent<AuthorizeView>(4);
+      builder.AddAttribute(5, "Authorized", (RenderFragment<AuthenticationState>)(context => RenderAuthorizedContent));
       // Signed-out users are redirected to the login URL instead of seeing the layout.
-      __builder.AddAttribute(121, "NotAuthorized", (RenderFragment<AuthenticationState>)(context => __builder2 =>
+      builder.AddAttribute(121, "NotAuthorized", (RenderFragment<AuthenticationState>)(context => content =>
       {
-        __builder2.OpenComponent<RedirectToPage>(122);
-        __builder2.AddAttribute(123, "RedirectValue", WebAssemblyAppHelper.LoginUrl);
-        __builder2.CloseComponent();
+        content.OpenComponent<RedirectToPage>(122);
+        content.AddAttribute(123, "RedirectValue", WebAssemblyAppHelper.LoginUrl);
+        content.CloseComponent();
       }));
-      __builder.CloseComponent();
+      builder.CloseComponent();
     }
 
-    private void RenderAuthorizedContent(RenderTreeBuilder __builder)
+    private void RenderAuthorizedContent(RenderTreeBuilder builder)
     {
-      __builder.OpenElement(6, "div");
-      __builder.AddAttribute(7, "class", "flex-container pageview p-2");
+      builder.OpenElement(6, "div");
+      builder.AddAttribute(7, "class", "flex-container pageview p-2");
       // Small and medium screens get a compact header: hamburger and close icons, a centered logo
       // and no account title.
       if (isSmallToMedScreen)
       {
-        __builder.OpenElement(8, "div");
-        __builder.AddAttribute(9, "class", "header row justify-content-around align-items-center");
+        builder.OpenElement(8, "div");
+        builder.AddAttribute(9, "class", "header row justify-content-around align-items-center");
 
-        __builder.OpenElement(10, "div");
-        __builder.AddAttribute(11, "class", "col-2 d-flex pr-3");
-        __builder.OpenElement(12, "span");
-        __builder.AddAttribute(13, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DrawerButtonHandler));
-        __builder.AddAttribute(14, "class", "expand-nav-button");
+        builder.OpenElement(10, "div");
+        builder.AddAttribute(11, "class", "col-2 d-flex pr-3");
+        builder.OpenElement(12, "span");
+        builder.AddAttribute(13, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DrawerButtonHandler));
+        builder.AddAttribute(14, "class", "expand-nav-button");
         // The icon shows bars while DrawerIsExpanded is true and an X when it is false.
         if (DrawerIsExpanded)
         {
-          __builder.AddMarkupContent(15, "<span><i class=\"fa-solid fa-bars\"></i></span>");
+          builder.AddMarkupContent(15, "<span><i class=\"fa-solid fa-bars\"></i></span>");
         }
         else
         {
-          __builder.AddMarkupContent(16, "<span><i class=\"fa-solid fa-x\"></i></span>");
+          builder.AddMarkupContent(16, "<span><i class=\"fa-solid fa-x\"></i></span>");
         }
-        __builder.CloseElement();
-        __builder.CloseElement();
-        __builder.AddMarkupContent(17, "\r\n                    ");
+        builder.CloseElement();
+        builder.CloseElement();
+        builder.AddMarkupContent(17, "\r\n                    ");
 
-        __builder.OpenElement(18, "div");
-        __builder.AddAttribute(19, "class", "col-8 d-flex justify-content-center");
-        __builder.OpenElement(20, "span");
-        __builder.AddAttribute(21, "class", "navbar-brand");
-        __builder.AddAttribute(22, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, NavigateToHome));
-        __builder.AddMarkupContent(23, "<img src=\"/images/Final CLARITY LOGO.png\" alt=\"Contoso Ltd\">");
-        __builder.CloseElement();
-        __builder.CloseElement();
-        __builder.AddMarkupContent(24, "\r\n                    ");
+        builder.OpenElement(18, "div");
+        builder.AddAttribute(19, "class", "col-8 d-flex justify-content-center");
+        builder.OpenElement(20, "span");
+        builder.AddAttribute(21, "class", "navbar-brand");
+        builder.AddAttribute(22, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, NavigateToHome));
+        builder.AddMarkupContent(23, "<img src=\"/images/Final CLARITY LOGO.png\" alt=\"Contoso Ltd\">");
+        builder.CloseElement();
+        builder.CloseElement();
+        builder.AddMarkupContent(24, "\r\n                    ");
 
-        __builder.OpenElement(25, "div");
-        __builder.AddAttribute(26, "class", "col-2 d-flex justify-content-end");
-        __builder.OpenElement(27, "span");
-        __builder.AddAttribute(28, "class", "profile-icon p-2");
-        __builder.AddAttribute(29, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DisplayUserInfo));
+        builder.OpenElement(25, "div");
+        builder.AddAttribute(26, "class", "col-2 d-flex justify-content-end");
+        builder.OpenElement(27, "span");
+        builder.AddAttribute(28, "class", "profile-icon p-2");
+        builder.AddAttribute(29, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DisplayUserInfo));
         // Shows only the first letter of the last name, unlike GetUserInitials, which takes one
         // letter from each part of the last name.
-        __builder.AddContent(30, AppState?.CurrentUser?.FirstName?.FirstOrDefault());
-        __builder.AddContent(31, AppState?.CurrentUser?.LastName?.FirstOrDefault());
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.AddContent(30, AppState?.CurrentUser?.FirstName?.FirstOrDefault());
+        builder.AddContent(31, AppState?.CurrentUser?.LastName?.FirstOrDefault());
+        builder.CloseElement();
+        builder.CloseElement();
 
-        __builder.CloseElement();
+        builder.CloseElement();
       }
       else
       {
-        __builder.OpenElement(32, "div");
-        __builder.AddAttribute(33, "class", "header row justify-content-between align-items-center");
+        builder.OpenElement(32, "div");
+        builder.AddAttribute(33, "class", "header row justify-content-between align-items-center");
 
-        __builder.OpenElement(34, "div");
-        __builder.AddAttribute(35, "class", "col-lg-3 col-12 align-items-center d-flex");
-        __builder.OpenElement(36, "span");
-        __builder.AddAttribute(37, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DrawerButtonHandler));
-        __builder.AddAttribute(38, "class", "expand-nav-button");
-        __builder.OpenElement(39, "span");
-        __builder.AddAttribute(40, "class", "drawer-button-icon " + (DrawerIsExpanded ? "rotate-left" : "rotate-right"));
-        __builder.AddMarkupContent(41, "<i class=\"fa-solid fa-angle-left\"></i>");
-        __builder.CloseElement();
-        __builder.CloseElement();
-        __builder.AddMarkupContent(42, "\r\n\r\n                        ");
-        __builder.OpenElement(43, "span");
-        __builder.AddAttribute(44, "class", "navbar-brand");
-        __builder.AddAttribute(45, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, NavigateToHome));
-        __builder.AddMarkupContent(46, "<img src=\"/images/Final CLARITY LOGO.png\" alt=\"Contoso Ltd\">");
-        __builder.CloseElement();
-        __builder.CloseElement();
-        __builder.AddMarkupContent(47, "\r\n                    ");
+        builder.OpenElement(34, "div");
+        builder.AddAttribute(35, "class", "col-lg-3 col-12 align-items-center d-flex");
+        builder.OpenElement(36, "span");
+        builder.AddAttribute(37, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DrawerButtonHandler));
+        builder.AddAttribute(38, "class", "expand-nav-button");
+        builder.OpenElement(39, "span");
+        builder.AddAttribute(40, "class", "drawer-button-icon " + (DrawerIsExpanded ? "rotate-left" : "rotate-right"));
+        builder.AddMarkupContent(41, "<i class=\"fa-solid fa-angle-left\"></i>");
+        builder.CloseElement();
+        builder.CloseElement();
+        builder.AddMarkupContent(42, "\r\n\r\n                        ");
+        builder.OpenElement(43, "span");
+        builder.AddAttribute(44, "class", "navbar-brand");
+        builder.AddAttribute(45, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, NavigateToHome));
+        builder.AddMarkupContent(46, "<img src=\"/images/Final CLARITY LOGO.png\" alt=\"Contoso Ltd\">");
+        builder.CloseElement();
+        builder.CloseElement();
+        builder.AddMarkupContent(47, "\r\n                    ");
 
-        __builder.OpenElement(48, "div");
-        __builder.AddAttribute(49, "class", "col-lg-4 justify-content-end d-flex align-items-center mr-2");
-        __builder.OpenElement(50, "span");
-        __builder.AddAttribute(51, "class", "pr-4");
+        builder.OpenElement(48, "div");
+        builder.AddAttribute(49, "class", "col-lg-4 justify-content-end d-flex align-items-center mr-2");
+        builder.OpenElement(50, "span");
+        builder.AddAttribute(51, "class", "pr-4");
         // Dereferenced without a null check, so CurrentUserAccount must be set before the wide
         // header renders.
-        __builder.AddContent(52, AppState.CurrentUserAccount.Title);
-        __builder.CloseElement();
-        __builder.AddMarkupContent(53, "\r\n                        ");
-        __builder.OpenElement(54, "span");
-        __builder.AddAttribute(55, "class", "profile-icon p-2");
-        __builder.AddAttribute(56, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DisplayUserInfo));
-        __builder.AddContent(57, AppState?.CurrentUser?.FirstName?.FirstOrDefault());
-        __builder.AddContent(58, AppState?.CurrentUser?.LastName?.FirstOrDefault());
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.AddContent(52, AppState.CurrentUserAccount.Title);
+        builder.CloseElement();
+        builder.AddMarkupContent(53, "\r\n                        ");
+        builder.OpenElement(54, "span");
+        builder.AddAttribute(55, "class", "profile-icon p-2");
+        builder.AddAttribute(56, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DisplayUserInfo));
+        builder.AddContent(57, AppState?.CurrentUser?.FirstName?.FirstOrDefault());
+        builder.AddContent(58, AppState?.CurrentUser?.LastName?.FirstOrDefault());
+        builder.CloseElement();
+        builder.CloseElement();
 
-        __builder.CloseElement();
+        builder.CloseElement();
       }
 
-      __builder.OpenElement(59, "div");
-      __builder.AddAttribute(60, "class", "main-content row");
+      builder.OpenElement(59, "div");
+      builder.AddAttribute(60, "class", "main-content row");
 
-      __builder.OpenElement(61, "div");
-      __builder.AddAttribute(62, "class", "sidebar d-flex flex-column pl-2");
-      __builder.OpenComponent<NavDrawer>(63);
-      __builder.AddAttribute(64, "DrawerExpandedChanged", EventCallback.Factory.Create<bool>(this, DrawerExpandedHandler));
-      __builder.AddAttribute(65, "OnToggleNotices", EventCallback.Factory.Create(this, ToggleNoticesHandler));
+      builder.OpenElement(61, "div");
+      builder.AddAttribute(62, "class", "sidebar d-flex flex-column pl-2");
+      builder.OpenComponent<NavDrawer>(63);
+      builder.AddAttribute(64, "DrawerExpandedChanged", EventCallback.Factory.Create<bool>(this, DrawerExpandedHandler));
+      builder.AddAttribute(65, "OnToggleNotices", EventCallback.Factory.Create(this, ToggleNoticesHandler));
       // Count() throws if ActivePlannedOutageRecords is null, so AppState must provide a list,
       // possibly empty, before this renders.
-      __builder.AddAttribute(66, "ActiveOutages", ActivePlannedOutageRecords.Count() > 0);
-      __builder.AddAttribute(67, "AreNoticesVisible", ShowNotices);
+      builder.AddAttribute(66, "ActiveOutages", ActivePlannedOutageRecords.Count() > 0);
+      builder.AddAttribute(67, "AreNoticesVisible", ShowNotices);
       // Captures the drawer instance so DrawerButtonHandler can call ToggleDrawer on it.
-      __builder.AddComponentReferenceCapture(68, value => navDrawer = (NavDrawer)value);
-      __builder.CloseComponent();
-      __builder.CloseElement();
-      __builder.AddMarkupContent(69, "\r\n\r\n                ");
+      builder.AddComponentReferenceCapture(68, value => navDrawer = (NavDrawer)value);
+      builder.CloseComponent();
+      builder.CloseElement();
+      builder.AddMarkupContent(69, "\r\n\r\n                ");
 
-      __builder.OpenElement(70, "div");
-      __builder.AddAttribute(71, "class", "body px-lg-4 px-sm-0");
+      builder.OpenElement(70, "div");
+      builder.AddAttribute(71, "class", "body px-lg-4 px-sm-0");
       // The notices panel is shown only on wide screens, even when ShowNotices is true.
       if (ShowNotices && !isSmallToMedScreen)
       {
-        __builder.OpenElement(72, "div");
-        __builder.AddAttribute(73, "class", "notices-container");
+        builder.OpenElement(72, "div");
+        builder.AddAttribute(73, "class", "notices-container");
         if (ActivePlannedOutageRecords.Count() > 0)
         {
           foreach (var outage in ActivePlannedOutageRecords)
           {
-            __builder.OpenElement(74, "div");
-            __builder.AddAttribute(75, "class", "notice-card");
+            builder.OpenElement(74, "div");
+            builder.AddAttribute(75, "class", "notice-card");
             // Before an outage starts, its pre-title and pre-notice are shown. From the start time
             // on, the title and notice are shown instead.
             if (CurrentDateTime < outage.Starts)
             {
-              __builder.OpenElement(76, "h6");
-              __builder.AddAttribute(77, "class", "font-weight-bold");
-              __builder.AddContent(78, outage.PreTitle);
-              __builder.CloseElement();
-              __builder.AddMarkupContent(79, "\r\n                                            ");
-              __builder.OpenElement(80, "p");
-              __builder.AddContent(81, outage.PreNotice);
-              __builder.CloseElement();
+              builder.OpenElement(76, "h6");
+              builder.AddAttribute(77, "class", "font-weight-bold");
+              builder.AddContent(78, outage.PreTitle);
+              builder.CloseElement();
+              builder.AddMarkupContent(79, "\r\n                                            ");
+              builder.OpenElement(80, "p");
+              builder.AddContent(81, outage.PreNotice);
+              builder.CloseElement();
               if (!string.IsNullOrEmpty(outage.MoreInfoUrl))
               {
-                __builder.OpenElement(82, "a");
-                __builder.AddAttribute(83, "href", outage.MoreInfoUrl);
-                __builder.AddContent(84, "View more details");
-                __builder.CloseElement();
+                builder.OpenElement(82, "a");
+                builder.AddAttribute(83, "href", outage.MoreInfoUrl);
+                builder.AddContent(84, "View more details");
+                builder.CloseElement();
               }
             }
             else
             {
-              __builder.OpenElement(85, "h6");
-              __builder.AddAttribute(86, "class", "font-weight-bold");
-              __builder.AddContent(87, outage.Title);
-              __builder.CloseElement();
-              __builder.AddMarkupContent(88, "\r\n                                            ");
-              __builder.OpenElement(89, "p");
-              __builder.AddContent(90, outage.Notice);
-              __builder.CloseElement();
+              builder.OpenElement(85, "h6");
+              builder.AddAttribute(86, "class", "font-weight-bold");
+              builder.AddContent(87, outage.Title);
+              builder.CloseElement();
+              builder.AddMarkupContent(88, "\r\n                                            ");
+              builder.OpenElement(89, "p");
+              builder.AddContent(90, outage.Notice);
+              builder.CloseElement();
               if (!string.IsNullOrEmpty(outage.MoreInfoUrl))
               {
-                __builder.OpenElement(91, "a");
-                __builder.AddAttribute(92, "href", outage.MoreInfoUrl);
-                __builder.AddAttribute(93, "target", "_blank");
-                __builder.AddContent(94, "View more details");
-                __builder.CloseElement();
+                builder.OpenElement(91, "a");
+                builder.AddAttribute(92, "href", outage.MoreInfoUrl);
+                builder.AddAttribute(93, "target", "_blank");
+                builder.AddContent(94, "View more details");
+                builder.CloseElement();
               }
             }
-            __builder.CloseElement();
+            builder.CloseElement();
           }
         }
         else
         {
-          __builder.AddMarkupContent(95, "<div class=\"notice-card\"><p class=\"fw-bold\">\r\n                                      No active notices\r\n                                    </p>\r\n                                    <p class=\"mb-1\">\r\n                                        There are no active notices in effect.\r\n                                    </p></div>");
+          builder.AddMarkupContent(95, "<div class=\"notice-card\"><p class=\"fw-bold\">\r\n                                      No active notices\r\n                                    </p>\r\n                                    <p class=\"mb-1\">\r\n                                        There are no active notices in effect.\r\n                                    </p></div>");
         }
-        __builder.CloseElement();
+        builder.CloseElement();
       }
-      __builder.AddContent(96, Body);
-      __builder.CloseElement();
+      builder.AddContent(96, Body);
+      builder.CloseElement();
 
-      __builder.CloseElement();
-      __builder.CloseElement();
-      __builder.AddMarkupContent(97, "\r\n\r\n\r\n        ");
+      builder.CloseElement();
+      builder.CloseElement();
+      builder.AddMarkupContent(97, "\r\n\r\n\r\n        ");
 
-      __builder.OpenComponent<TelerikWindow>(98);
+      builder.OpenComponent<TelerikWindow>(98);
       // Visibility is driven by UserInfoVisible, and a close by the window itself, such as an
       // overlay click, resets the flag.
-      __builder.AddAttribute(99, "Visible", UserInfoVisible);
-      __builder.AddAttribute(124, "VisibleChanged", EventCallback.Factory.Create<bool>(this, (bool visible) => UserInfoVisible = visible));
-      __builder.AddAttribute(100, "CloseOnOverlayClick", true);
-      __builder.AddAttribute(101, "Class", "profile-dialog");
-      __builder.AddAttribute(102, "Top", "54px");
-      __builder.AddAttribute(103, "WindowContent", (RenderFragment)(__builder2 =>
+      builder.AddAttribute(99, "Visible", UserInfoVisible);
+      builder.AddAttribute(124, "VisibleChanged", EventCallback.Factory.Create<bool>(this, (bool visible) => UserInfoVisible = visible));
+      builder.AddAttribute(100, "CloseOnOverlayClick", true);
+      builder.AddAttribute(101, "Class", "profile-dialog");
+      builder.AddAttribute(102, "Top", "54px");
+      builder.AddAttribute(103, "WindowContent", (RenderFragment)(content =>
       {
-        __builder2.OpenElement(104, "div");
-        __builder2.AddAttribute(105, "class", "px-3");
-        __builder2.OpenElement(106, "p");
-        __builder2.AddAttribute(107, "style", "font-size:16px;margin-bottom:7px;");
+        content.OpenElement(104, "div");
+        content.AddAttribute(105, "class", "px-3");
+        content.OpenElement(106, "p");
+        content.AddAttribute(107, "style", "font-size:16px;margin-bottom:7px;");
         // CurrentUser is dereferenced without null checks here, unlike in the header.
-        __builder2.AddContent(108, AppState.CurrentUser.FirstName);
-        __builder2.AddContent(109, " ");
-        __builder2.AddContent(110, AppState.CurrentUser.LastName);
-        __builder2.CloseElement();
-        __builder2.AddMarkupContent(111, "\r\n                    ");
-        __builder2.OpenElement(112, "p");
-        __builder2.AddAttribute(113, "style", "font-size:14px;margin-bottom:7px;");
-        __builder2.AddContent(114, AppState.CurrentUser.Email);
-        __builder2.CloseElement();
-        __builder2.CloseElement();
-        __builder2.AddMarkupContent(115, "\r\n                <hr class=\"m-0 mx-2\">\r\n                ");
-        __builder2.OpenElement(116, "div");
-        __builder2.AddAttribute(117, "class", "logout-row p-3");
-        __builder2.AddAttribute(118, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, BeginSignOut));
-        __builder2.AddMarkupContent(119, "<p class=\"mb-0\">\r\n                        Logout\r\n                    </p>\r\n                    ");
-        __builder2.AddMarkupContent(120, "<span class><i class=\"fa-solid fa-arrow-right-from-bracket\"></i></span>");
-        __builder2.CloseElement();
+        content.AddContent(108, AppState.CurrentUser.FirstName);
+        content.AddContent(109, " ");
+        content.AddContent(110, AppState.CurrentUser.LastName);
+        content.CloseElement();
+        content.AddMarkupContent(111, "\r\n                    ");
+        content.OpenElement(112, "p");
+        content.AddAttribute(113, "style", "font-size:14px;margin-bottom:7px;");
+        content.AddContent(114, AppState.CurrentUser.Email);
+        content.CloseElement();
+        content.CloseElement();
+        content.AddMarkupContent(115, "\r\n                <hr class=\"m-0 mx-2\">\r\n                ");
+        content.OpenElement(116, "div");
+        content.AddAttribute(117, "class", "logout-row p-3");
+        content.AddAttribute(118, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, BeginSignOut));
+        content.AddMarkupContent(119, "<p class=\"mb-0\">\r\n                        Logout\r\n                    </p>\r\n                    ");
+        content.AddMarkupContent(120, "<span class><i class=\"fa-solid fa-arrow-right-from-bracket\"></i></span>");
+        content.CloseElement();
       }));
-      __builder.CloseComponent();
+      builder.CloseComponent();
     }
   }
 }

@@ -51,19 +51,19 @@ namespace Engage.Core.Web.Dashboard.Client.Shared
             SelectedModule = localizer["engagement"];
         }
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenComponent<TelerikDropDownList<ModuleItem, string>>(0);
-            __builder.AddAttribute(1, "Data", ModuleItems);
-            __builder.AddAttribute(2, "TextField", "DisplayName");
-            __builder.AddAttribute(3, "ValueField", "DisplayName");
-            __builder.AddAttribute(4, "Value", SelectedModule);
-            __builder.AddAttribute(5, "ValueChanged", EventCallback.Factory.Create<string>(this, (string v) => ValueChangedHandler(v)));
-            __builder.CloseComponent();
-            __builder.AddMarkupContent(6, "\r\n");
+            builder.OpenComponent<TelerikDropDownList<ModuleItem, string>>(0);
+            builder.AddAttribute(1, "Data", ModuleItems);
+            builder.AddAttribute(2, "TextField", "DisplayName");
+            builder.AddAttribute(3, "ValueField", "DisplayName");
+            builder.AddAttribute(4, "Value", SelectedModule);
+            builder.AddAttribute(5, "ValueChanged", EventCallback.Factory.Create<string>(this, (string v) => ValueChangedHandler(v)));
+            builder.CloseComponent();
+            builder.AddMarkupContent(6, "\r\n");
             // These styles ship with the component and override the picker's default selected,
             // hover and popup looks.
-            __builder.AddMarkupContent(7, "<style>\r\n    .k-list-item.k-selected, .k-selected.k-list-optionlabel {\r\n        color: #2d6d72;\r\n        font-weight: bold;\r\n        background-color: #f2f2f2;\r\n        border: none !important;\r\n        box-shadow: none !important;\r\n    }\r\n    .k-list-item.k-selected:hover{\r\n        background-color: #f2f2f2;\r\n            color: #2d6d72;\r\n        }\r\n    .k-list-item:hover{\r\n        background-color: #f2f2f2;\r\n    }\r\n    .k-picker-solid {\r\n        border: 2px solid #ebeae5;\r\n        color: #404040;\r\n        background-color: #ffffff !important;\r\n    }\r\n\r\n    .k-picker-solid:hover, .k-picker-solid.k-hover {\r\n        border-color: #d9dde0;\r\n    }\r\n    .k-popup{\r\n        height:auto !important;\r\n    }\r\n\r\n\r\n</style>");
+            builder.AddMarkupContent(7, "<style>\r\n    .k-list-item.k-selected, .k-selected.k-list-optionlabel {\r\n        color: #2d6d72;\r\n        font-weight: bold;\r\n        background-color: #f2f2f2;\r\n        border: none !important;\r\n        box-shadow: none !important;\r\n    }\r\n    .k-list-item.k-selected:hover{\r\n        background-color: #f2f2f2;\r\n            color: #2d6d72;\r\n        }\r\n    .k-list-item:hover{\r\n        background-color: #f2f2f2;\r\n    }\r\n    .k-picker-solid {\r\n        border: 2px solid #ebeae5;\r\n        color: #404040;\r\n        background-color: #ffffff !important;\r\n    }\r\n\r\n    .k-picker-solid:hover, .k-picker-solid.k-hover {\r\n        border-color: #d9dde0;\r\n    }\r\n    .k-popup{\r\n        height:auto !important;\r\n    }\r\n\r\n\r\n</style>");
         }
     }
 }

@@ -11,12 +11,12 @@ namespace Engage.Core.Web.Dashboard.Client.Shared
     /// </summary>
     public class TelerikLayout : LayoutComponentBase
     {
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenComponent<TelerikRootComponent>(0);
+            builder.OpenComponent<TelerikRootComponent>(0);
             // Renders the page body as the root component's child content.
-            __builder.AddAttribute(1, "ChildContent", (RenderFragment)(__builder2 => __builder2.AddContent(2, Body)));
-            __builder.CloseComponent();
+            builder.AddAttribute(1, "ChildContent", (RenderFragment)(content => content.AddContent(2, Body)));
+            builder.CloseComponent();
         }
     }
 }

@@ -93,7 +93,7 @@ namespace Engage.Core.Web.Dashboard.Client.Components.App
                 builder.AddAttribute(20, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ClearValue));
                 builder.AddAttribute(21, "Class", "clear-value-button hover-tooltip");
                 builder.AddAttribute(22, "Title", (string)localizer["clear"]);
-                builder.AddAttribute(23, "Icon", (object)"mdi mdi-close");
+                builder.AddAttribute(23, "Icon", "mdi mdi-close");
                 builder.CloseComponent();
                 // On small screens only, values longer than 35 characters are repeated in a span,
                 // so a 36-character value gets the span and a 35-character value does not.

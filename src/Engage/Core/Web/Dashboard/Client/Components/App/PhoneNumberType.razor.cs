@@ -117,7 +117,7 @@ namespace Engage.Core.Web.Dashboard.Client.Components.App
                 builder.AddAttribute(31, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ClearValue));
                 builder.AddAttribute(32, "Class", "clear-value-button hover-tooltip");
                 builder.AddAttribute(33, "Title", (string)localizer["clear"]);
-                builder.AddAttribute(34, "Icon", (object)"mdi mdi-close");
+                builder.AddAttribute(34, "Icon", "mdi mdi-close");
                 builder.CloseComponent();
             }
             builder.CloseElement();

@@ -9,7 +9,7 @@ namespace Engage.Core.Web.Dashboard.Client.Components.Users
     /// </summary>
     public class UserForm : ComponentBase
     {
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
         }
     }

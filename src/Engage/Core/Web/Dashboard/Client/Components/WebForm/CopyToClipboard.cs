@@ -37,24 +37,24 @@ namespace Engage.Core.Web.Dashboard.Client.Components.WebForm
             await module.InvokeVoidAsync("copyText", JourneyUrl);
         }
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "d-flex webform__copyUrl-component");
-            __builder.OpenElement(2, "input");
-            __builder.AddAttribute(3, "class", "form-control copyUrl__input");
-            __builder.AddAttribute(4, "readonly");
-            __builder.AddAttribute(5, "type", "text");
-            __builder.AddAttribute(6, "value", JourneyUrl);
-            __builder.CloseElement();
-            __builder.AddMarkupContent(7, "\r\n    ");
-            __builder.OpenElement(8, "button");
-            __builder.AddAttribute(9, "type", "button");
-            __builder.AddAttribute(10, "class", "btn copyUrl__button");
-            __builder.AddAttribute(11, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, CopyTextToClipboard));
-            __builder.AddContent(12, (string)(localizer)["copy-link"]);
-            __builder.CloseElement();
-            __builder.CloseElement();
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "d-flex webform__copyUrl-component");
+            builder.OpenElement(2, "input");
+            builder.AddAttribute(3, "class", "form-control copyUrl__input");
+            builder.AddAttribute(4, "readonly");
+            builder.AddAttribute(5, "type", "text");
+            builder.AddAttribute(6, "value", JourneyUrl);
+            builder.CloseElement();
+            builder.AddMarkupContent(7, "\r\n    ");
+            builder.OpenElement(8, "button");
+            builder.AddAttribute(9, "type", "button");
+            builder.AddAttribute(10, "class", "btn copyUrl__button");
+            builder.AddAttribute(11, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CopyTextToClipboard));
+            builder.AddContent(12, (string)localizer["copy-link"]);
+            builder.CloseElement();
+            builder.CloseElement();
         }
     }
 }

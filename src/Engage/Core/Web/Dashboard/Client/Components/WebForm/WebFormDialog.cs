@@ -159,96 +159,96 @@ namespace Engage.Core.Web.Dashboard.Client.Components.WebForm
             StateHasChanged();
         }
 
-        private void BuildSelectionHeading(RenderTreeBuilder __builder2, int seq)
+        private void BuildSelectionHeading(RenderTreeBuilder builder, int seq)
         {
         }
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             // The two media queries must render before the dialog, because their OnChange updates
             // the flags the dialog layout reads.
-            __builder.OpenComponent<TelerikMediaQuery>(0);
-            __builder.AddAttribute(1, "Media", WebAssemblyGlobals.SmallScreenMediaQuery);
-            __builder.AddAttribute(2, "OnChange", EventCallback.Factory.Create<bool>(this, (bool doesMatch) =>
+            builder.OpenComponent<TelerikMediaQuery>(0);
+            builder.AddAttribute(1, "Media", WebAssemblyGlobals.SmallScreenMediaQuery);
+            builder.AddAttribute(2, "OnChange", EventCallback.Factory.Create<bool>(this, (bool doesMatch) =>
             {
                 isSmallScreen = doesMatch;
             }
             ));
-            __builder.CloseComponent();
-            __builder.AddMarkupContent(3, "\r\n");
-            __builder.OpenComponent<TelerikMediaQuery>(4);
-            __builder.AddAttribute(5, "Media", WebAssemblyGlobals.MediumScreenMediaQuery);
-            __builder.AddAttribute(6, "OnChange", EventCallback.Factory.Create<bool>(this, (bool doesMatch) =>
+            builder.CloseComponent();
+            builder.AddMarkupContent(3, "\r\n");
+            builder.OpenComponent<TelerikMediaQuery>(4);
+            builder.AddAttribute(5, "Media", WebAssemblyGlobals.MediumScreenMediaQuery);
+            builder.AddAttribute(6, "OnChange", EventCallback.Factory.Create<bool>(this, (bool doesMatch) =>
             {
                 isMediumScreen = doesMatch;
             }
             ));
-            __builder.CloseComponent();
-            __builder.AddMarkupContent(7, "\r\n\r\n");
-            __builder.OpenComponent<TelerikDialog>(8);
-            __builder.AddAttribute(9, "Visible", Visible);
-            __builder.AddAttribute(10, "VisibleChanged", EventCallback.Factory.Create<bool>(this, DialogCloseHandler));
+            builder.CloseComponent();
+            builder.AddMarkupContent(7, "\r\n\r\n");
+            builder.OpenComponent<TelerikDialog>(8);
+            builder.AddAttribute(9, "Visible", Visible);
+            builder.AddAttribute(10, "VisibleChanged", EventCallback.Factory.Create<bool>(this, DialogCloseHandler));
             // Width must be computed before ShowCloseButton is added, since GetContainerWidth sets
             // that flag.
-            __builder.AddAttribute(11, "Width", GetContainerWidth());
-            __builder.AddAttribute(12, "Height", GetContainerHeight());
-            __builder.AddAttribute(13, "CloseOnOverlayClick", true);
-            __builder.AddAttribute(14, "ShowCloseButton", ShowCloseButton);
-            __builder.AddAttribute(15, "Class", "webform-dialog");
-            __builder.AddAttribute(16, "DialogTitle", (RenderFragment)((RenderTreeBuilder __builder2) =>
+            builder.AddAttribute(11, "Width", GetContainerWidth());
+            builder.AddAttribute(12, "Height", GetContainerHeight());
+            builder.AddAttribute(13, "CloseOnOverlayClick", true);
+            builder.AddAttribute(14, "ShowCloseButton", ShowCloseButton);
+            builder.AddAttribute(15, "Class", "webform-dialog");
+            builder.AddAttribute(16, "DialogTitle", (RenderFragment)((RenderTreeBuilder title) =>
             {
                 // On small screens the title is only a back button. The breadcrumb and heading
                 // move into the content instead, and the early return skips the desktop title.
                 if (isSmallScreen)
                 {
-                    __builder2.OpenComponent<TelerikButton>(17);
-                    __builder2.AddAttribute(18, "Class", "border-white bg-white");
-                    __builder2.AddAttribute(19, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DialogCloseHandler));
-                    __builder2.AddAttribute(20, "ChildContent", (RenderFragment)((RenderTreeBuilder __builder3) =>
+                    title.OpenComponent<TelerikButton>(17);
+                    title.AddAttribute(18, "Class", "border-white bg-white");
+                    title.AddAttribute(19, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DialogCloseHandler));
+                    title.AddAttribute(20, "ChildContent", (RenderFragment)((RenderTreeBuilder buttonContent) =>
                     {
-                        __builder3.OpenComponent<TelerikFontIcon>(21);
-                        __builder3.AddAttribute(22, "IconClass", "mdi mdi-chevron-left");
-                        __builder3.AddAttribute(23, "Class", " mr-2");
-                        __builder3.CloseComponent();
-                        __builder3.AddMarkupContent(24, "\r\n                ");
-                        __builder3.AddContent(25, (string)localizer["back"]);
+                        buttonContent.OpenComponent<TelerikFontIcon>(21);
+                        buttonContent.AddAttribute(22, "IconClass", "mdi mdi-chevron-left");
+                        buttonContent.AddAttribute(23, "Class", " mr-2");
+                        buttonContent.CloseComponent();
+                        buttonContent.AddMarkupContent(24, "\r\n                ");
+                        buttonContent.AddContent(25, (string)localizer["back"]);
                     }
                     ));
-                    __builder2.CloseComponent();
+                    title.CloseComponent();
                     return;
                 }
-                __builder2.OpenElement(26, "div");
-                __builder2.AddAttribute(27, "class", "d-flex flex-column pl-3 pt-2");
+                title.OpenElement(26, "div");
+                title.AddAttribute(27, "class", "d-flex flex-column pl-3 pt-2");
                 // With a parent the breadcrumb reads "Parent / Child". Without one it shows only
                 // the child name.
                 if (!string.IsNullOrEmpty(SelectedParent))
                 {
-                    __builder2.OpenElement(28, "p");
-                    __builder2.AddAttribute(29, "style", "font-size: 16px;");
-                    __builder2.AddContent(30, SelectedParent);
-                    __builder2.AddContent(31, " / ");
-                    __builder2.AddContent(32, SelectedChild);
-                    __builder2.CloseElement();
-                    __builder2.AddMarkupContent(33, "\r\n                    ");
-                    __builder2.OpenElement(34, "h6");
-                    __builder2.AddContent(35, (string)localizer["webform-mobile-title"]);
-                    __builder2.CloseElement();
+                    title.OpenElement(28, "p");
+                    title.AddAttribute(29, "style", "font-size: 16px;");
+                    title.AddContent(30, SelectedParent);
+                    title.AddContent(31, " / ");
+                    title.AddContent(32, SelectedChild);
+                    title.CloseElement();
+                    title.AddMarkupContent(33, "\r\n                    ");
+                    title.OpenElement(34, "h6");
+                    title.AddContent(35, (string)localizer["webform-mobile-title"]);
+                    title.CloseElement();
                 }
                 else
                 {
-                    __builder2.OpenElement(36, "p");
-                    __builder2.AddAttribute(37, "style", "font-size: 16px;");
-                    __builder2.AddContent(38, SelectedChild);
-                    __builder2.CloseElement();
-                    __builder2.AddMarkupContent(39, "\r\n                    ");
-                    __builder2.OpenElement(40, "h6");
-                    __builder2.AddContent(41, (string)localizer["webform-mobile-title"]);
-                    __builder2.CloseElement();
+                    title.OpenElement(36, "p");
+                    title.AddAttribute(37, "style", "font-size: 16px;");
+                    title.AddContent(38, SelectedChild);
+                    title.CloseElement();
+                    title.AddMarkupContent(39, "\r\n                    ");
+                    title.OpenElement(40, "h6");
+                    title.AddContent(41, (string)localizer["webform-mobile-title"]);
+                    title.CloseElement();
                 }
-                __builder2.CloseElement();
+                title.CloseElement();
             }
             ));
-            __builder.AddAttribute(42, "DialogContent", (RenderFragment)((RenderTreeBuilder __builder2) =>
+            builder.AddAttribute(42, "DialogContent", (RenderFragment)((RenderTreeBuilder content) =>
             {
                 // This repeats the title breadcrumb for small screens, because the title there
                 // holds only the back button.
@@ -256,79 +256,79 @@ namespace Engage.Core.Web.Dashboard.Client.Components.WebForm
                 {
                     if (!string.IsNullOrEmpty(SelectedParent))
                     {
-                        __builder2.OpenElement(43, "p");
-                        __builder2.AddAttribute(44, "style", "font-size: 16px;");
-                        __builder2.AddContent(45, SelectedParent);
-                        __builder2.AddContent(46, " / ");
-                        __builder2.AddContent(47, SelectedChild);
-                        __builder2.CloseElement();
-                        __builder2.AddMarkupContent(48, "\r\n                    ");
-                        __builder2.OpenElement(49, "h6");
-                        __builder2.AddContent(50, (string)localizer["webform-mobile-title"]);
-                        __builder2.CloseElement();
+                        content.OpenElement(43, "p");
+                        content.AddAttribute(44, "style", "font-size: 16px;");
+                        content.AddContent(45, SelectedParent);
+                        content.AddContent(46, " / ");
+                        content.AddContent(47, SelectedChild);
+                        content.CloseElement();
+                        content.AddMarkupContent(48, "\r\n                    ");
+                        content.OpenElement(49, "h6");
+                        content.AddContent(50, (string)localizer["webform-mobile-title"]);
+                        content.CloseElement();
                     }
                     else
                     {
-                        __builder2.OpenElement(51, "p");
-                        __builder2.AddAttribute(52, "style", "font-size: 16px;");
-                        __builder2.AddContent(53, SelectedChild);
-                        __builder2.CloseElement();
-                        __builder2.AddMarkupContent(54, "\r\n                    ");
-                        __builder2.OpenElement(55, "h6");
-                        __builder2.AddContent(56, (string)localizer["webform-mobile-title"]);
-                        __builder2.CloseElement();
+                        content.OpenElement(51, "p");
+                        content.AddAttribute(52, "style", "font-size: 16px;");
+                        content.AddContent(53, SelectedChild);
+                        content.CloseElement();
+                        content.AddMarkupContent(54, "\r\n                    ");
+                        content.OpenElement(55, "h6");
+                        content.AddContent(56, (string)localizer["webform-mobile-title"]);
+                        content.CloseElement();
                     }
                 }
-                __builder2.OpenElement(57, "div");
-                __builder2.AddAttribute(58, "class", "webform-dialog__container container");
-                __builder2.AddAttribute(59, "id", "webform-dialog-container");
-                __builder2.OpenElement(60, "div");
-                __builder2.AddAttribute(61, "class", "row webform-dialog__info");
-                __builder2.OpenElement(62, "img");
+                content.OpenElement(57, "div");
+                content.AddAttribute(58, "class", "webform-dialog__container container");
+                content.AddAttribute(59, "id", "webform-dialog-container");
+                content.OpenElement(60, "div");
+                content.AddAttribute(61, "class", "row webform-dialog__info");
+                content.OpenElement(62, "img");
                 // The logo comes from shared business-entity state, not from a parameter.
-                __builder2.AddAttribute(63, "src", BusinessEntityStateObject.HeaderLogoUrl);
-                __builder2.AddAttribute(64, "class", "webform-dialog__logo img img-fluid");
-                __builder2.CloseElement();
-                __builder2.AddMarkupContent(65, "\r\n                ");
-                __builder2.OpenElement(66, "img");
+                content.AddAttribute(63, "src", BusinessEntityStateObject.HeaderLogoUrl);
+                content.AddAttribute(64, "class", "webform-dialog__logo img img-fluid");
+                content.CloseElement();
+                content.AddMarkupContent(65, "\r\n                ");
+                content.OpenElement(66, "img");
                 // The QR image is produced by the API from the sign-up form URL. ActiveSelection
                 // must be non-null when the dialog renders, or this line throws. The inner URL is
                 // not encoded, so it is passed as-is in the query string.
-                __builder2.AddAttribute(67, "src", $"{baseURL}/api/QR/GenerateURL?url={WebAssemblyGlobals.BlobStorageRoot}/signup/{ActiveSelection.RecipientSignupFormId}");
-                __builder2.AddAttribute(68, "alt", (string)localizer["qr-code"]);
-                __builder2.AddAttribute(69, "class", "webform-dialog__qr-code");
-                __builder2.CloseElement();
-                __builder2.AddMarkupContent(70, "\r\n                ");
-                __builder2.OpenElement(71, "div");
-                __builder2.AddAttribute(72, "class", "webform-dialog__text");
-                __builder2.OpenElement(73, "div");
-                __builder2.AddAttribute(74, "class");
-                __builder2.AddAttribute(75, "style", "font-size: 16px;");
-                __builder2.AddContent(76, ExplainerText);
-                __builder2.CloseElement();
-                __builder2.CloseElement();
-                __builder2.CloseElement();
-                __builder2.AddMarkupContent(77, "\r\n\r\n            ");
-                __builder2.OpenElement(78, "div");
-                __builder2.AddAttribute(79, "class", "webform-dialog__button-group px-3");
+                content.AddAttribute(67, "src", $"{baseURL}/api/QR/GenerateURL?url={WebAssemblyGlobals.BlobStorageRoot}/signup/{ActiveSelection.RecipientSignupFormId}");
+                content.AddAttribute(68, "alt", (string)localizer["qr-code"]);
+                content.AddAttribute(69, "class", "webform-dialog__qr-code");
+                content.CloseElement();
+                content.AddMarkupContent(70, "\r\n                ");
+                content.OpenElement(71, "div");
+                content.AddAttribute(72, "class", "webform-dialog__text");
+                content.OpenElement(73, "div");
+                content.AddAttribute(74, "class");
+                content.AddAttribute(75, "style", "font-size: 16px;");
+                content.AddContent(76, ExplainerText);
+                content.CloseElement();
+                content.CloseElement();
+                content.CloseElement();
+                content.AddMarkupContent(77, "\r\n\r\n            ");
+                content.OpenElement(78, "div");
+                content.AddAttribute(79, "class", "webform-dialog__button-group px-3");
                 // The download uses the browser's anchor download with ImageUrl. The "download"
                 // attribute gives the file name "QR code" only for same-origin URLs.
                 // DownloadTouchCard is not wired here.
-                __builder2.OpenElement(80, "a");
-                __builder2.AddAttribute(81, "href", ImageUrl);
-                __builder2.AddAttribute(82, "download", "QR code");
-                __builder2.AddAttribute(83, "target", "_top");
-                __builder2.OpenElement(84, "button");
-                __builder2.AddAttribute(85, "type", "button");
-                __builder2.AddAttribute(86, "class", "btn webform-dialog__button");
-                __builder2.AddContent(87, (string)localizer["download-qr"]);
-                __builder2.CloseElement();
-                __builder2.CloseElement();
-                __builder2.CloseElement();
-                __builder2.CloseElement();
+                content.OpenElement(80, "a");
+                content.AddAttribute(81, "href", ImageUrl);
+                content.AddAttribute(82, "download", "QR code");
+                content.AddAttribute(83, "target", "_top");
+                content.OpenElement(84, "button");
+                content.AddAttribute(85, "type", "button");
+                content.AddAttribute(86, "class", "btn webform-dialog__button");
+                content.AddContent(87, (string)localizer["download-qr"]);
+                content.CloseElement();
+                content.CloseElement();
+                content.CloseElement();
+                content.CloseElement();
             }
             ));
-            __builder.CloseComponent();
+            builder.CloseComponent();
         }
 
     }
