@@ -268,13 +268,12 @@ namespace Engage.Core.Web.Dashboard.Client.Components
 
         private void SelectCurrentPageInDrawer()
         {
-            var uri = Navigation.Uri;
             var currentPageUrl = GetCurrentPage().ToLowerInvariant();
             // Matches the current path against each page Url, ignoring case. Items with a null Url
             // never match. If nothing matches, SelectedItem keeps its previous value, so the old
             // highlight stays when leaving the listed pages.
             var currentNavigablePageItem = NavigablePages
-                .Where(p => p.Url?.ToLowerInvariant() == GetCurrentPage().ToLowerInvariant())
+                .Where(p => p.Url?.ToLowerInvariant() == currentPageUrl)
                 .FirstOrDefault();
 
             if (currentNavigablePageItem != null)

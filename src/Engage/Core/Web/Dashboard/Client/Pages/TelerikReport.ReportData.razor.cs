@@ -214,14 +214,12 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
             {
                 DateTime date = Convert.ToDateTime(strDate);
                 // Monthly key looks like "Jun-24"; yearly keys are just the year.
-                string key = date.ToString("MMM") + "-" + date.ToString("yy");
-                return key;
+                return date.ToString("MMM") + "-" + date.ToString("yy");
             }
             if (XAxisMode == XAxisMode.Yearly)
             {
                 DateTime date = Convert.ToDateTime(strDate);
-                string key = date.Year.ToString();
-                return key;
+                return date.Year.ToString();
             }
             return strDate;
         }
@@ -230,13 +228,11 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
         {
             if (XAxisMode == XAxisMode.Monthly)
             {
-                string key = date.ToString("MMM") + "-" + date.ToString("yy");
-                return key;
+                return date.ToString("MMM") + "-" + date.ToString("yy");
             }
             if (XAxisMode == XAxisMode.Yearly)
             {
-                string key = date.Year.ToString();
-                return key;
+                return date.Year.ToString();
             }
 
             return date.ToShortDateString();
@@ -251,15 +247,13 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
                 // A monthly key becomes text such as "Jun-2024", read with the month names of the
                 // culture that GetGroupByType wrote it in.
                 var savedDate = arrKey[0] + "-20" + arrKey[1];
-                var date = DateTime.ParseExact(savedDate, "MMM-yyyy", System.Globalization.CultureInfo.CurrentCulture);
-                return date;
+                return DateTime.ParseExact(savedDate, "MMM-yyyy", System.Globalization.CultureInfo.CurrentCulture);
             }
             if (XAxisMode == XAxisMode.Yearly)
             {
                 return DateTime.ParseExact(Key, "yyyy", System.Globalization.CultureInfo.InvariantCulture);
             }
-            var date1 = DateTime.ParseExact(Key, "M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
-            return date1;
+            return DateTime.ParseExact(Key, "M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
         }
 

@@ -35,7 +35,7 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
         {
             // The seeded 0 keeps Max from throwing on an empty list when no channel has data, so
             // the threshold test below always has a value.
-            List<int> masInner = new List<int>() { 0 };
+            List<int> channelPeaks = new List<int>() { 0 };
             // These flags record which channels have at least one start in the lookback.
             IsPortalDataExist = PatientStartsByDates.Any(x => x.PushPortal > 0);
             IsKeywordQRCodeDataExist = PatientStartsByDates.Any(x => x.KeywordIn > 0);
@@ -47,26 +47,26 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
             {
                 // A channel's peak is added only when it has data, so absent channels never
                 // contribute.
-                masInner.Add(PatientStartsByDates.Max(x => x.PushPortal));
+                channelPeaks.Add(PatientStartsByDates.Max(x => x.PushPortal));
             }
 
             if (IsKeywordQRCodeDataExist)
             {
-                masInner.Add(PatientStartsByDates.Max(x => x.KeywordIn));
+                channelPeaks.Add(PatientStartsByDates.Max(x => x.KeywordIn));
             }
 
             if (IsIntegrationDataExist)
             {
-                masInner.Add(PatientStartsByDates.Max(x => x.Integration));
+                channelPeaks.Add(PatientStartsByDates.Max(x => x.Integration));
             }
             if (IsRecipientSignUpFormExists)
             {
-                masInner.Add(PatientStartsByDates.Max(x => x.RecipientSingupForm));
+                channelPeaks.Add(PatientStartsByDates.Max(x => x.RecipientSingupForm));
             }
 
             // Major unit is needed only when the busiest day across all channels has 5 or fewer
             // starts; e.g. a peak of 3 sets it true, a peak of 6 sets it false.
-            isMajorUnitNeeded = masInner.Max(x => x) > 5 ? false : true;
+            isMajorUnitNeeded = channelPeaks.Max(x => x) > 5 ? false : true;
         }
     }
 }

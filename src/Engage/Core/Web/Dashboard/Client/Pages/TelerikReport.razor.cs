@@ -199,7 +199,6 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
         [Obsolete]
         public async Task SetBusinessEntityHieararchy_obselete()
         {
-            List<ReportsJourneyModel> reportsJourneyModelList2 = new List<ReportsJourneyModel>();
             uniqueBusinessEntitiesReportDataSetModelList = baseReportDataSetModelList.DistinctBy(x => x.BusinessEntityId).ToList();
             var rootNode = uniqueBusinessEntitiesReportDataSetModelList.Where(x => x.BusinessEntityParentId == x.BusinessEntityId).FirstOrDefault();
             if (rootNode != null)
@@ -216,13 +215,11 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
                 ListReportJourneys = new List<ReportsJourneyModel>(),
             }).ToList();
 
-            var str = JsonConvert.SerializeObject(businessEntitiesHierearchyList);
             await Task.CompletedTask;
         }
 
         public async Task SetBusinessEntityHieararchy()
         {
-            List<ReportsJourneyModel> reportsJourneyModelList2 = new List<ReportsJourneyModel>();
             // Rows hold one entry per entity and journey pair; DistinctBy keeps the first row of
             // each entity so every entity appears once.
             uniqueBusinessEntitiesReportDataSetModelList = baseReportDataSetModelList.DistinctBy(x => x.BusinessEntityId).ToList();
@@ -236,7 +233,6 @@ namespace Engage.Core.Web.Dashboard.Client.Pages
                 ListReportJourneys = new List<ReportsJourneyModel>(),
             }).ToList();
 
-            var str = JsonConvert.SerializeObject(businessEntitiesHierearchyList);
             await Task.CompletedTask;
         }
 
