@@ -20,7 +20,7 @@ public class RecipientReportsTests : DashboardTest
     {
         await SignIn(RunningServer.Developer);
         var page = Render<RecipientReports>();
-        page.FindAll(".listview__list > div").Single(e => e.TextContent == "Bayview Clinic").Click();
+        await page.FindAll(".listview__list > div").Single(e => e.TextContent == "Bayview Clinic").ClickAsync(new());
         page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Count), TimeSpan.FromSeconds(10));
         return page;
     }
